@@ -1,0 +1,9 @@
+/// <summary>
+/// Battle phases, declared in order: Ready, Running, Over.
+/// </summary>
+public enum BattleState
+{
+	Ready,
+	Running,
+	Over
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Player gender, with UNKNOW as the zero default.
+/// </summary>
+public enum Gender
+{
+    UNKNOW,
+    MALE,
+    FEMALE,
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// 格子基础类型
+/// </summary>
+public enum MapElemBaseType
+{
+    /// <summary>
+    /// Terrain bases for a map cell, Land being the zero default.
+    /// </summary>
+    Land,
+    Desert,
+    Sea,
+    Swamp,
+    Port
+}

@@ -1,0 +1,24 @@
+/// <summary>
+/// Account profile kinds: anonymous, registered and social logins at 0–6, then TYPE1–TYPE10 at
+/// 11–20.
+/// </summary>
+public enum ProfileType
+{
+    ANONYMOUS = 0,
+    REGISTERED = 1,
+    SINA_WEIBO = 2,
+    QQ = 3,
+    QQ_WEIBO = 4,
+    ND91 = 5,
+    WEIXIN = 6,
+    TYPE1 = 11,
+    TYPE2 = 12,
+    TYPE3 = 13,
+    TYPE4 = 14,
+    TYPE5 = 15,
+    TYPE6 = 16,
+    TYPE7 = 17,
+    TYPE8 = 18,
+    TYPE9 = 19,
+    TYPE10 = 20
+}

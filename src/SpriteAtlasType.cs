@@ -1,0 +1,8 @@
+/// <summary>
+/// Default(SpriteAtlasType) is Fight.
+/// </summary>
+public enum SpriteAtlasType
+{
+	Fight,
+	UIMain
+}

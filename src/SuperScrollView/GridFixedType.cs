@@ -1,0 +1,11 @@
+namespace SuperScrollView
+{
+	/// <summary>
+	/// ColumnCountFixed is 0, the default value.
+	/// </summary>
+	public enum GridFixedType
+	{
+		ColumnCountFixed,
+		RowCountFixed
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Card is 0, the default value.
+/// </summary>
+public enum UpgradeParms
+{
+	Card,
+	Gold,
+	Exp
+}
