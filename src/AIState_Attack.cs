@@ -3,8 +3,6 @@
  * by a fresh search on a timer, and leaving the state halts the navigation agent and clears Move
  * through SetBool.
  */
-using ArtUnit;
-using ArtUnit.Skill;
 using UnityEngine;
 
 public class AIState_Attack : AIState_Base

@@ -7,8 +7,6 @@
  */
 using System;
 using UnityEngine;
-using ArtUnit.Skill;
-using ArtUnit;
 
 #region ai condition base
 public abstract class AICondition_Base

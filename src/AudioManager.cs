@@ -11,7 +11,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using System;
-using ArtUnit.Skill;
 
 public class AudioManager : MonoBehaviour
     {

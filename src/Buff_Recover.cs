@@ -58,7 +58,7 @@ public class Buff_Recover : BuffBase
 
     private void Add()
     {
-        float damageAdd = -FightTools.GetDamage(buffData.damageType, buffData.fromUnit, belongUnit,
+        int damageAdd = -FightTools.GetDamage(buffData.damageType, buffData.fromUnit, belongUnit,
             CommonFunction.GetPropertyValue(buffData.buffMainValue, belongUnit.FightUnit.Level,
                 belongUnit.FightUnit.Star, 0.1f));
         belongUnit.CalculateDamage(damageAdd);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static RewardConfig;
 
 /// <summary>
 /// Saved record of owned cards. Ids up to 10000 are looked up as monsters, larger ids as skills.
@@ -113,7 +112,7 @@ public class CardData : BasePrefData<CardData>
             Save();
             // Experience is looked up for the new level, after the increment.
             var exp = BaseRefDataSingleton<RefUpgradeConfigList, UpgradeConfigData>.Instance.GetCost(info.Lv, quality, UpgradeParms.Exp);
-            CommonFunction.AddNewReward(new RewardData() { RewardType = (int)RewardType.GainPlayerExp, RewardParam = exp.ToString() }, 1f, null, "升级卡牌");
+            CommonFunction.AddNewReward(new RewardData() { RewardType = (int)RewardType.Exp, RewardParam = exp.ToString() }, 1f, null, "升级卡牌");
             return true;
         }
         return false;

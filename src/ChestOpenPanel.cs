@@ -66,7 +66,7 @@ public class ChestOpenPanel : MonoBehaviour
     /// Rewards are rolled and granted right away, while the animation plays. Closing early does not
     /// lose them.
     /// </summary>
-    public void Open(ShopChestConfigData data,string mark,Action completeCallback)
+    public void Open(ShopChestConfigData data,string mark,Action completeCallback = null)
     {
         //开的时候让地图的相机停下来
         oldCameraEnable = MapManager.Instance.Camera.enabled;

@@ -10,5 +10,13 @@ public enum ChestType
     /// <summary>
     /// 关卡宝箱
     /// </summary>
-    MapChest = 2
+    MapChest = 2,
+    /// <summary>
+    /// 普通宝箱, ChestKey_1
+    /// </summary>
+    ItemChest = 1,
+    /// <summary>
+    /// 史诗宝箱
+    /// </summary>
+    CardChest = 2
 }

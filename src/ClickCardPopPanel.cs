@@ -25,7 +25,7 @@ public class ClickCardPopPanel : MonoBehaviour
         CommonFunction.SetButtonClick(RemoveBtn, Invoke_Remove);
     }
 
-    public void Open(int cardId,RectTransform rect,int order,BaseCardItemUI cardItem, bool onlyInfoBtn)
+    public void Open(int cardId,RectTransform rect,int order,BaseCardItemUI cardItem, bool onlyInfoBtn = false)
     {
         this.cardItem = cardItem;
         this.cardId = cardId;

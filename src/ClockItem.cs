@@ -23,7 +23,7 @@ public class ClockItem : MonoBehaviour
         counter = _time;
         pointer360.rotation = Quaternion.identity;
         bg360img.fillAmount = 0;
-        if (belongSide == UnitType.PlayerUnit)
+        if (belongSide == UnitType.Player)
         {
             bg360img.color = playerColor;
         }

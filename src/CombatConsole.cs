@@ -115,7 +115,7 @@ public class CombatConsole : MonoBehaviour
         txtLevel.text = BasePrefData<FightData>.Instance.Level.ToString() + "-" + BasePrefData<FightData>.Instance.Day.ToString();
     }
 
-    public void LevelTransition(bool toNight, TweenCallback OnComplete)
+    public void LevelTransition(bool toNight, TweenCallback OnComplete = null)
     {
         if (!toNight)
         {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using static RewardConfig;
-using GameEnum;
 
 public class DailyShopData : BasePrefData<DailyShopData>
 {

@@ -70,7 +70,7 @@ public class Ed_UnitChest : EventDetailBase
 
 				// This local list shadows the fightUnits field, which stays the party read in
 				// OnOpen.
-				var fightUnits = GameControl.Instance.RandomRoleFightUnits(groudIndex: "2|3|4|5",  enforceType: enforceType);
+				var fightUnits = GameControl.Instance.RandomRoleFightUnits(quality: "2|3|4|5",  fixedCardType: enforceType);
 				for (int i = 0; i < fightUnits.Count; ++i)
 				{
 						BaseCardItem item = null;

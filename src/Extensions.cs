@@ -127,14 +127,14 @@ public static class Extensions
         }
         ClickEventListener.Get(go).RegistOnClick(_event);
     }
-    public static void SetVisible(this GameObject go, bool _active)
+    public static void SetVisible(this GameObject go, bool _active = true)
     {
         if(go != null)
         {
             go.SetActive(_active);
         }
     }
-    public static void SetVisible(this MonoBehaviour behaviour, bool _active)
+    public static void SetVisible(this MonoBehaviour behaviour, bool _active = true)
     {
         if(behaviour != null)
         {

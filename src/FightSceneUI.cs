@@ -346,7 +346,7 @@ public class FightSceneUI : MonoBehaviour
         GameMode_GridBattle gmg = (GameMode_Base.Ins as GameMode_GridBattle);
         // While the grid is in the Ready state, the grid is refreshed from every team position
         // before an automatic place is searched.
-        if (gmg.battleState == GridBattleState.Ready)
+        if (gmg.battleState == BattleState.Ready)
         {
             List<int> pos = new List<int>();
             foreach (FightUnit u in BasePrefData<FightData>.Instance.Units)
@@ -378,7 +378,7 @@ public class FightSceneUI : MonoBehaviour
             GameControl.Instance.AddToTeam(unit, place.groupID);
             if (refreshPlace)
             {
-                if (gmg.battleState == GridBattleState.Ready)
+                if (gmg.battleState == BattleState.Ready)
                 {
                     gmg.RefreshUnitGrid(unit);
                 }
@@ -486,7 +486,7 @@ public class FightSceneUI : MonoBehaviour
     /// <summary>
     /// The add and num arguments are not read. Only the gold display is refreshed before cb runs.
     /// </summary>
-    public void ProcessingCoin(bool add, int num, Action cb)
+    public void ProcessingCoin(bool add, int num, Action cb = null)
     {
         console.RefreshGold();
         cb?.Invoke();

@@ -55,7 +55,7 @@ public class FightTestBtnPanel : MonoBehaviour
     /// </summary>
     public virtual void OnClearBtn(object obj)
     {
-        if (this.UnitType == UnitType.Self)
+        if (this.UnitType == UnitType.Player)
         {
             List<Unit> units = RoomDataManager.Ins.GetSameTypeUnitList(UnitType);
             for (int i = 0; i < units.Count; i++)
@@ -86,7 +86,7 @@ public class FightTestBtnPanel : MonoBehaviour
     }
     public void OnCreate(BaseCardItem item)
     {
-        if (UnitType == UnitType.Self)
+        if (UnitType == UnitType.Player)
         {
             // AddUnit can refuse, and the hint only shows on success.
             if (FightSceneUI.Ins.AddUnit(item.Unit, 2301, true))
@@ -115,7 +115,7 @@ public class FightTestBtnPanel : MonoBehaviour
         if (units.Count <= 0)
             return;
 
-        if (this.UnitType == UnitType.Self)
+        if (this.UnitType == UnitType.Player)
         {
             (GameMode_Base.Ins as GameMode_GridBattle).RefreshUnitGrid(null, units[units.Count - 1].FightUnit.Pos);
         }

@@ -1,6 +1,4 @@
-using Assets.Framework;
 using DG.Tweening;
-using Framework;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -442,7 +440,7 @@ public class GameControl
         tempFloat = 1;
         if (skillConfigData.ID <= 10000)
         {
-            if (unit.UnitType == UnitType.Ally)
+            if (unit.UnitType == UnitType.Player)
             {
                 tempFloat *= GameModel.Instance.GetAttackRate(unit);
             }
@@ -1138,7 +1136,7 @@ public class GameControl
             }
         });
 
-        if (data.RewardType == (int)RewardType.Topic)
+        if (data.RewardType == (int)RewardType.Card)
         {
             ChestRewardPanel.Open((RewardType)data.RewardType, list[0], list[1], action, new Vector3(0, -465, 0), false);
             ChestRewardPanel.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -1623,7 +1621,7 @@ public class GameControl
     /// <summary>
     /// 地图转下一关
     /// </summary>
-    public bool MapToNextChapter(MapElemEventMono mono, System.Action action1, System.Action action2)
+    public bool MapToNextChapter(MapElemEventMono mono, System.Action action1, System.Action action2 = null)
     {
         int chapter = BasePrefData<MapRoleData>.Instance.RoleChapter;
         // From the last chapter, a hint is shown and both callbacks run at once, so callers can
@@ -1653,7 +1651,7 @@ public class GameControl
     /// <summary>
     /// 传送到指定章节
     /// </summary>
-    public void MapToChapter(int chapter, System.Action action1, System.Action action2)
+    public void MapToChapter(int chapter, System.Action action1 = null, System.Action action2 = null)
     {
         // Clears battle and map data for the chapter the player is leaving, before RoleChapter is
         // changed.

@@ -654,7 +654,7 @@ public class GameMode_GridBattle : GameMode_Base
     {
         FightSceneUI.Ins.transition.SetTrigger("fade");
         yield return new WaitForSeconds(0.5f);
-        if (GameControl.GameLevel < BaseRefDataSingleton<RefLevelConfigList, LevelConfigData>.Instance.refList.Count)
+        if (GameControl.Instance.LevelData.Level < BaseRefDataSingleton<RefLevelConfigList, LevelConfigData>.Instance.refList.Count)
         {
             SceneManager.UnloadSceneAsync("Forest");
             SceneManager.LoadSceneAsync("Forest", LoadSceneMode.Additive);

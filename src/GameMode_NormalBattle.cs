@@ -1,4 +1,3 @@
-using cfg;
 using DG.Tweening;
 using Newtonsoft.Json;
 using System;

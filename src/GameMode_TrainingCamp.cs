@@ -84,7 +84,7 @@ public class GameMode_TrainingCamp : GameMode_Base
         // empty list makes Random.Range return 0 and the index lookup throw.
         List<MonsterData> canGetMonsterList = BaseRefDataSingleton<RefMonsterList, MonsterData>.Instance.refList.FindAll(i => i.CastCoin > 0 && i.ID != lastId);
         MonsterData canGetMonster = canGetMonsterList[UnityEngine.Random.Range(0, canGetMonsterList.Count)];
-        FightUnit spawnFightUnit = new FightUnit(canGetMonster.ID, 1, GameControl.Instance.LevelData.Level, cfg.CardType.Monster);
+        FightUnit spawnFightUnit = new FightUnit(canGetMonster.ID, 1, GameControl.Instance.LevelData.Level, CardType.Monster);
         // Placed at the origin as an enemy group with ID 0, facing a rotation of 90.
         Units.AddRange(CommonFunction.PlaceUnit(0, spawnFightUnit, new List<Vector3>() { Vector3.zero }, UnitType.Enemy, 90, 1));
         return canGetMonster.ID;

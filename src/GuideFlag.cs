@@ -57,7 +57,7 @@ public class GuideFlag : MonoBehaviour
     /// Reuses an existing component and re-registers it, so repeat calls do not duplicate list
     /// entries.
     /// </summary>
-    public static GuideFlag AddGuideFlag(GameObject gameObj, int flagLargeId, int flagId)
+    public static GuideFlag AddGuideFlag(GameObject gameObj, int flagLargeId, int flagId = 0)
     {
         GuideFlag flag = gameObj.GetComponent<GuideFlag>();
 

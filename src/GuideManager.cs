@@ -10,8 +10,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Valnotia;
-using Valnotia.DownloadManagers;
-using Valnotia.Luban;
 using Valnotia.Timer;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Rip;
 using UnityEngine;
 using System;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rip;
 using UnityEngine;
 using System;
 

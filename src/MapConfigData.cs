@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rip;
 using UnityEngine;
 using System;
 
@@ -255,7 +254,7 @@ public class RefMapConfigList : BaseRefDataSingleton<RefMapConfigList, MapConfig
     /// <param name="mapData"></param>
     public void RandomGreenDecorate(MapElemBaseData data, MapData mapData)
     {
-        if (!data.Home && data.BType == MapElemBaseType.Green)
+        if (!data.Home && data.BType == MapElemBaseType.Land)
         {
             mapData.AddData(MapElemType.MapElemDecorateData, data.Index, 0, 0, 0, 0);
         }

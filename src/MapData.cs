@@ -32,19 +32,19 @@ public class MapGridData
     public List<MapElemData> GetDatas()
     {
         List<MapElemData> datas = new List<MapElemData>();
-        if(Base != null && Base.Type != MapElemType.None)
+        if(Base != null && Base.Type != MapElemType.MapElemNone)
         {
             datas.Add(Base);
         }
-        if (Event != null && Event.Type != MapElemType.None)
+        if (Event != null && Event.Type != MapElemType.MapElemNone)
         {
             datas.Add(Event);
         }
-        if (Decorate != null && Decorate.Type != MapElemType.None)
+        if (Decorate != null && Decorate.Type != MapElemType.MapElemNone)
         {
             datas.Add(Decorate);
         }
-        if (Obstacle != null && Obstacle.Type != MapElemType.None)
+        if (Obstacle != null && Obstacle.Type != MapElemType.MapElemNone)
         {
             datas.Add(Obstacle);
         }

@@ -184,7 +184,7 @@ public class MapElemBaseMono : MapElemMono
         }
         switch (baseData.BType)
         {
-            case MapElemBaseType.Grass:
+            case MapElemBaseType.Land:
                 {
                     // Home and other grass tiles build the same path: the level's MapGrid prefix,
                     // then "_0", then DFlag, so DFlag 2 gives the suffix "_02".

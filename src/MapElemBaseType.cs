@@ -10,5 +10,9 @@ public enum MapElemBaseType
     Desert,
     Sea,
     Swamp,
-    Port
+    Port,
+    /// <summary>
+    /// 山地
+    /// </summary>
+    Mountain
 }

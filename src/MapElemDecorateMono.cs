@@ -18,7 +18,7 @@ public class MapElemDecorateMono : MapElemMono
         MapElemBaseData baseData = manager.MapGridData.Base;
         switch (manager.MapGridData.Base.BType)
         {
-            case MapElemBaseType.Grass:
+            case MapElemBaseType.Land:
                 {
                     // LandDFlag 0 means grass gets no decoration.
                     if (baseData.LandDFlag == 0)

@@ -248,7 +248,7 @@ public class MapElemObstacleMono : MapElemMono
     public override string GetModelPath()
     {
         // Only mountain grids show an obstacle model. All other obstacles stay invisible.
-        if (manager.MapGridData.Base.BType == EMapGridBType.Mountain)
+        if (manager.MapGridData.Base.BType == MapElemBaseType.Mountain)
             return "MapElem/Map_Mountain";
         return "";
     }

@@ -13,4 +13,5 @@ public enum MapElemType
     MapElemDecorateData = 3,  //装饰品
     MapElemObstacleData = 4,  //障碍
     MapElemBuildData = 5,     //建筑
+    MapElemGlaxyData = 6,     //星系
 }

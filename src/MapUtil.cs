@@ -24,7 +24,7 @@ public class MapUtil
         if(inited)
         { return; }
         mapElemPrefabs.Clear();
-        mapElemPrefabs.Add(MapElemType.Terrain, new List<GameObject>() {
+        mapElemPrefabs.Add(MapElemType.MapElemBaseData, new List<GameObject>() {
             Loader.Get<GameObject>("MapElem/3DUi_41")
         });
         mapElemPrefabs.Add(MapElemType.MapElemObstacleData, new List<GameObject>() {

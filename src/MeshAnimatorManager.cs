@@ -12,7 +12,7 @@ public static class MeshAnimatorManager
         Material material = null;
         switch (type)
         {
-            case UnitType.Ally:
+            case UnitType.Player:
                 switch (materialType)
                 {
                     case MaterialType.Normal:

@@ -67,7 +67,7 @@ public class PaoPaoTalk : MonoBehaviour, IStateObj
 
     //roleAtlasName角色对应的图集
     //mask是否有遮罩
-    public void Play(PaoPaoTalkParam paopaoTalkParam, string roleAtlasName, string imgRoleName, Action closeCallback, bool mask)
+    public void Play(PaoPaoTalkParam paopaoTalkParam, string roleAtlasName, string imgRoleName, Action closeCallback, bool mask = true)
     {
 
         Init();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AI;
 /// <summary>
 /// Knockback: moves the unit backward from pushTimeDelay to pushTime after StartPush, then turns
 /// the AI back on 0.5 s later.

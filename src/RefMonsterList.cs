@@ -28,7 +28,7 @@ public class RefMonsterList : BaseRefDataSingleton<RefMonsterList, MonsterData>
     /// Each filter is skipped when its argument is null or empty. Quality is a '|' list of ints;
     /// race and class are matched by substring, so a short name can match inside a longer one.
     /// </summary>
-    public List<MonsterData> GetPool(string _quality, string _race, string _class,bool onlyUnlock)
+    public List<MonsterData> GetPool(string _quality = null, string _race = null, string _class = null,bool onlyUnlock = false)
     {
         List<int> qualityList = null;
         if (!string.IsNullOrEmpty(_quality))

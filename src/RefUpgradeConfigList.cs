@@ -56,7 +56,7 @@ public class RefUpgradeConfigList : BaseRefDataSingleton<RefUpgradeConfigList, U
         {
             if (quality == 2)
             {
-                if (parms == UpgradeParms.Cards)
+                if (parms == UpgradeParms.Card)
                 {
                     return upgradeConfigData.Cards2;
                 }
@@ -69,7 +69,7 @@ public class RefUpgradeConfigList : BaseRefDataSingleton<RefUpgradeConfigList, U
             }
             if (quality == 3)
             {
-                if (parms == UpgradeParms.Cards)
+                if (parms == UpgradeParms.Card)
                 {
                     return upgradeConfigData.Cards3;
                 }
@@ -82,7 +82,7 @@ public class RefUpgradeConfigList : BaseRefDataSingleton<RefUpgradeConfigList, U
             }
             if (quality == 4)
             {
-                if (parms == UpgradeParms.Cards)
+                if (parms == UpgradeParms.Card)
                 {
                     return upgradeConfigData.Cards4;
                 }
@@ -95,7 +95,7 @@ public class RefUpgradeConfigList : BaseRefDataSingleton<RefUpgradeConfigList, U
             }
             if (quality == 5)
             {
-                if (parms == UpgradeParms.Cards)
+                if (parms == UpgradeParms.Card)
                 {
                     return upgradeConfigData.Cards5;
                 }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using suCommon;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

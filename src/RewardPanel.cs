@@ -1,4 +1,3 @@
-using suCommon;
 using System.Collections.Generic;
 using UnityEngine;
 

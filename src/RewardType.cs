@@ -5,8 +5,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Values are implicit, running from Energy at 0 to Exp at 11, so a default RewardType reads as
-/// Energy, and reordering members shifts every later number.
+/// Values are implicit, running from Energy at 0 to GetRandomCard at 12, so a default RewardType
+/// reads as Energy, and reordering members shifts every later number.
 /// </summary>
 public enum RewardType
 {
@@ -57,5 +57,9 @@ public enum RewardType
     /// <summary>
     /// 经验
     /// </summary>
-    Exp
+    Exp,
+    /// <summary>
+    /// 随机卡牌, param = number of cards
+    /// </summary>
+    GetRandomCard
 }

@@ -107,7 +107,7 @@ public class RoomDataManager : MonoBehaviour
         {
             unitGet = Ins.GetAllUnitList();
         }
-        else if (damageTarget == SkillDamageTarget.AttackRange)
+        else if (damageTarget == SkillDamageTarget.Enemy)
         {
             unitGet = Ins.GetAtkTargetUnitList(selfType);
         }

@@ -231,7 +231,7 @@ public class ScrollButton : MonoBehaviour
             tweener.Kill();
     }
 
-    public void RefreshUnlock(string key)
+    public void RefreshUnlock(string key = "")
     {
         // An empty key refreshes every button; otherwise ParamKey is matched case-insensitively.
         // The lock state is re-read from Data, and the overlay is destroyed once unlocked.

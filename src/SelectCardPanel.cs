@@ -1,6 +1,4 @@
 using DG.Tweening;
-using MapConfig;
-using suCommon;
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -175,11 +173,11 @@ public class SelectCardPanel : MonoBehaviour
             // three cards are not all the same.
             if (i == count - 1 && list.Count == 1)
             {
-                lstUnit = GameControl.Instance.RandomRoleFightUnits(str, cardType, 1, exlucids: list[0]);
+                lstUnit = GameControl.Instance.RandomRoleFightUnits(str, cardType, 1, ignoreId: list[0]);
             }
             else
             {
-                lstUnit = GameControl.Instance.RandomRoleFightUnits(str, cardType, 1, exlucids:-1);
+                lstUnit = GameControl.Instance.RandomRoleFightUnits(str, cardType, 1, ignoreId:-1);
             }
             units.AddRange(lstUnit);
             // Only distinct ids are recorded, so list.Count == 1 means every earlier draw was the

@@ -124,7 +124,7 @@ public class SingletonManager : MonoBehaviour
         AudioManager.Instance.StopMusic();
     }
 
-    public void ExitGame(bool reset)
+    public void ExitGame(bool reset = false)
     {
         if (reset)
             GameControl.Instance.ResetGameData();

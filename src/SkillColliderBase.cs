@@ -139,10 +139,10 @@ public abstract class SkillColliderBase : MonoBehaviour
                 return false;
         }
         // && binds tighter than ||, so this reads as (ComputerAll and not Enemy) or (PlayerAll and
-        // not Hero).
+        // not Player).
         if (damageTarget == SkillDamageTarget.ComputerAll
             && u.UnitType != UnitType.Enemy || damageTarget == SkillDamageTarget.PlayerAll
-            && u.UnitType != UnitType.Hero)
+            && u.UnitType != UnitType.Player)
         {
 
             return false;

@@ -105,7 +105,7 @@ public class SkillComponent_Base
     /// <param name="tarU"></param>
     /// <param name="TarPos"></param>
     /// <param name="runCD"></param>
-    public void UseSkill(int sid, Unit tarU, Vector3 TarPos, bool runCD = true,int curLv=-1)
+    public void UseSkill(int sid, Unit tarU, Vector3 TarPos = default, bool runCD = true,int curLv=-1)
     {
         // -1 means use the owner's level; with no owner it stays -1.
         if (curLv == -1)

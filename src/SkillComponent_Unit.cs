@@ -94,7 +94,7 @@ public class SkillComponent_Unit : SkillComponent_Base
     /// <summary>
     /// Every ready passive skill whose passiveType matches fires, not just one.
     /// </summary>
-    public void PassiveCheck(PassiveSkillType checkType,Unit _tarU)
+    public void PassiveCheck(PassiveSkillType checkType,Unit _tarU = null)
     {
         for (int i = 0; i < allSkillData.Count; i++)
         {

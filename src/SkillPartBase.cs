@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public abstract class SkillPartBase
 {
-    protected SkillPartState partState = SkillPartState.Start;
+    protected SkillPartState partState = SkillPartState.Waitting;
     protected SkillPartConditionBase conditionBase;
     protected SkillGroupBase tv;
     public abstract void Start();
@@ -50,7 +50,7 @@ public abstract class SkillPartBase
         {
             Action();
         }
-        if (partState == SkillPartState.Start)
+        if (partState == SkillPartState.Waitting)
         {
             conditionBase.OnUpdate();
             if (conditionBase.CheckCondition())

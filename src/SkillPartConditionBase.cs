@@ -21,7 +21,7 @@ public class SkillPartCondition_Time : SkillPartConditionBase {
 	/// <summary>
 	/// When the unit is dead the countdown pauses unless ignoreDead is set.
 	/// </summary>
-	public SkillPartCondition_Time (float time, Unit _belongU, bool ignoreDead = false) : base (new[] { (object)time, _belongU }) {
+	public SkillPartCondition_Time (float time, Unit _belongU = null, bool ignoreDead = false) : base (new[] { (object)time, _belongU }) {
 		BelongU = _belongU;
 		tarTime = time;
 		_ignoreDead = ignoreDead;

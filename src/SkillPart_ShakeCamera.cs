@@ -9,7 +9,7 @@ public class SkillPart_ShakeCamera : SkillPartBase
     float _power;
     float _time;
     float _delay;
-    public SkillPart_ShakeCamera(SkillGroupBase _belongGroup, SkillPartConditionBase condition, float power,float time,float delay) : base(_belongGroup, condition)
+    public SkillPart_ShakeCamera(SkillGroupBase _belongGroup, SkillPartConditionBase condition, float power,float time,float delay = 0f) : base(_belongGroup, condition)
     {
         _power = power;
         _time = time;

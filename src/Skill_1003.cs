@@ -573,14 +573,14 @@ public class Skill_1018 : SkillEntityBase
 
         // Uses the condition-object form of TargetAttack so damageTarget can be set to Enemy and
         // needAddBuff turned off; otherwise it matches Skill_1017.
-        skillParts.Add(new SkillPart_TargetAttack(skillGroup1, new SkillPartConditionBase()
+        skillParts.Add(new SkillPart_TargetAttack(skillGroup1, new SkillPartConditionBase())
             {
                 targetUnit = tarunit,
                 delayAttackTime = delayAttackTime,
                 damageTarget = SkillDamageTarget.Enemy,
                 needAddBuff = false
             }
-        ));
+        );
         skillParts.Add(new SkillPart_PlayAni(skillGroup1, new SkillPartConditionBase(), ConfigData.AttackAniName));
         skillParts.Add(new SkillPart_EndAttackWithTime(skillGroup1, new SkillPartConditionBase(), 0.65f, false));
         skillParts.Add(new SkillPart_AimUnit(skillGroup1, new SkillPartConditionBase(), true, delayAttackTime));
@@ -685,14 +685,14 @@ public class Skill_1020 : SkillEntityBase
         skillParts.Add(new SkillPart_DoUnitJump(skillGroup1, new SkillPartConditionBase(), tarunit.transform.position,
             0.4f, 2,
             false));
-        skillParts.Add(new SkillPart_TargetAttack(skillGroup1, new SkillPartConditionBase()
+        skillParts.Add(new SkillPart_TargetAttack(skillGroup1, new SkillPartConditionBase())
             {
                 targetUnit = tarunit,
                 delayAttackTime = delayAttackTime,
                 damageTarget = SkillDamageTarget.Enemy,
                 needAddBuff = false
             }
-        ));
+        );
         // KillSelf is gated by the same 0.4 s time condition as the target hit, so the user dies
         // at the moment its attack lands.
         skillParts.Add(new SkillPart_KillSelf(skillGroup1, new SkillPartCondition_Time(delayAttackTime, unit, false),

@@ -67,7 +67,7 @@ public class StageFloor : MonoBehaviour
 			component.transform.localScale = new Vector3(1f, 1f, 1f);
 			if (datas[j].ChapterId == 1 && datas[j].Day == 1)
 			{
-				component.GetBtnObj().AddGuideFlag(102, j);
+				GuideFlag.AddGuideFlag(component.GetBtnObj(), 102, j);
 			}
 			items.Add(component);
 		}

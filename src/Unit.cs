@@ -375,7 +375,7 @@ public class Unit : MonoBehaviour
         UnitProperty.curHp = Mathf.Clamp(UnitProperty.curHp - _damage, 0, UnitProperty.maxHp);
         if (GameConfig.Instance.战斗测试工具 && FloatingBloodManager.Instance != null && FloatingBloodManager.Instance.FloatingBloodFlag[UnitType])
         {
-            FloatingBloodManager.Instance.Show(hpPoint.gameObject, UnitType == UnitType.Friendly ? true : false, -_damage);
+            FloatingBloodManager.Instance.Show(hpPoint.gameObject, UnitType == UnitType.Player ? true : false, -_damage);
         }
         // Debug option that keeps both sides alive at 1 HP. It runs after the floating number, so
         // the full damage is still shown.
@@ -419,7 +419,7 @@ public class Unit : MonoBehaviour
         Color ColorTemp = new Color(0, 0, 0, 1);
         Color originalColor = new Color(ColorTemp.r, ColorTemp.g, ColorTemp.b, ColorTemp.a);
         Color targColor = new Color(0.19607843f, 0.19607843f, 0.19607843f, 1);
-        if (UnitType != UnitType.Friendly)
+        if (UnitType != UnitType.Player)
         {
             targColor = new Color(0.19607843f, 0.19607843f, 0.19607843f, 1f);
         }
@@ -528,7 +528,7 @@ public class Unit : MonoBehaviour
         {
             deathGo = GamePool.Ins.GetGO("20011", true, GamePool.PoolType.Prefab);
         }
-        else if (UnitType == UnitType.Friendly)
+        else if (UnitType == UnitType.Player)
         {
             deathGo = GamePool.Ins.GetGO("109022_1", true, GamePool.PoolType.Prefab);
         }
@@ -553,7 +553,7 @@ public class Unit : MonoBehaviour
         
 
 
-        if (UnitType == UnitType.Friendly)
+        if (UnitType == UnitType.Player)
         {
             GameControl.Instance.CheckReviveUnit(this);
         }
@@ -576,7 +576,7 @@ public class Unit : MonoBehaviour
         GamePool.Ins.RecycleGO(this.gameObject.name, this.transform, true);
         agent.isStopped = true;
         //卡组卡牌数据处理
-        if (UnitType == UnitType.Friendly && FightUnit.UId != 0 && !isSummoner)
+        if (UnitType == UnitType.Player && FightUnit.UId != 0 && !isSummoner)
         {
             if (RoomDataManager.Ins.GetSameParamUnitList(fightUnit.Star, fightUnit.Id).Count == 0)
             {
@@ -593,7 +593,7 @@ public class Unit : MonoBehaviour
         // The messages are sent only when there is no fight scene UI.
         if (!isSummoner && FightSceneUI.Ins == null)
         {
-            if (UnitType == UnitType.Friendly)
+            if (UnitType == UnitType.Player)
             {
                 Messenger.Broadcast("ON_UNIT_PLAYER_DIE");
             }

@@ -59,7 +59,7 @@ public class UnitComponent_ShieldMan : UnitComponentBase
             else
             {
                 // The shield renderer flashes only while the shield still holds.
-                belongUnit.PlayHitColor(shieldGo);
+                belongUnit.PlayHitColor(new Renderer[] { shieldGo });
             }
         }
     }
@@ -91,7 +91,7 @@ public class UnitComponent_ShieldMan : UnitComponentBase
                 tempFadeM = SingletonManager.Ins.resSO.allyMaterial_Fade;
                 break;
             case UnitType.Enemy:
-            case UnitType.Attractive:
+            case UnitType.ThirdSide:
                 mainM = SingletonManager.Ins.resSO.enemyMaterial;
                 tempFadeM = SingletonManager.Ins.resSO.enemyMaterial_Fade;
                 break;

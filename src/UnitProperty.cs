@@ -98,7 +98,7 @@ public class UnitProperty
 
     public void RefreshByAdvancePropertyType(UnitAdvancePropertyType type)
     {
-        if (type == UnitAdvancePropertyType.Hp)
+        if (type == UnitAdvancePropertyType.MaxHp)
         {
             var old = this.maxHp;
 

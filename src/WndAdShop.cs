@@ -57,12 +57,12 @@ public class WndAdShop : BaseWndSingleton<WndAdShop, WndAdShopMono>
 
     protected override void AddListener()
     {
-        Messenger.AddListener(EventKey.RefreshLocalText, RefreshLocalText);
+        Messenger.AddListener(MessengerEvent.RefreshLocalText, RefreshLocalText);
     }
 
     protected override void RemoveListener()
     {
-        Messenger.RemoveListener(EventKey.RefreshLocalText, RefreshLocalText);
+        Messenger.RemoveListener(MessengerEvent.RefreshLocalText, RefreshLocalText);
     }
 
     private void RefreshLocalText()

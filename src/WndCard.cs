@@ -46,7 +46,7 @@ public class WndCard : BaseWndSingleton<WndCard, WndCardMono>
     void SortOnClick()
     {
         // The sort button switches between level and quality.
-        sortType = sortType == CardSortType.Lv ? CardSortType.Quality : CardSortType.Lv;
+        sortType = sortType == CardSortType.Level ? CardSortType.Quality : CardSortType.Level;
         RefreshGrid();
     }
 
@@ -74,7 +74,7 @@ public class WndCard : BaseWndSingleton<WndCard, WndCardMono>
         // is stable.
         allDatas.Sort((x, y) =>
         {
-            if (sortType == CardSortType.Lv)
+            if (sortType == CardSortType.Level)
             {
                 lv_x = BasePrefData<CardData>.Instance.Get(x.ID).Lv;
                 lv_y = BasePrefData<CardData>.Instance.Get(y.ID).Lv;
@@ -90,7 +90,7 @@ public class WndCard : BaseWndSingleton<WndCard, WndCardMono>
             }
             return x.ID.CompareTo(y.ID);
         });
-        CommonFunction.SetTxt(mono.txtSort, sortType == CardSortType.Lv ? 2058 : 2059);
+        CommonFunction.SetTxt(mono.txtSort, sortType == CardSortType.Level ? 2058 : 2059);
     }
 
     public override void OnOpen()
@@ -183,7 +183,7 @@ public class WndCard : BaseWndSingleton<WndCard, WndCardMono>
         CommonFunction.SetTxt(mono.txtTitle,
             BaseRefDataSingleton<RefLanguageList, LanguageData>.Instance.Get(2057)
                 .ClearSpace());
-        CommonFunction.SetTxt(mono.txtSort, sortType == CardSortType.Lv ? 2058 : 2059);
+        CommonFunction.SetTxt(mono.txtSort, sortType == CardSortType.Level ? 2058 : 2059);
         CommonFunction.SetTxt(mono.txtDeactive, 2186);
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TMPro;
-using Uil;
 using UnityEngine;
 using UnityEngine.UI;
 

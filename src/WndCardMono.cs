@@ -1,8 +1,6 @@
-using AsyncSceneManager;
 using Coffee.UIEffects;
 using System;
 using TMPro;
-using Uil;
 using UnityEngine;
 using UnityEngine.UI;
 

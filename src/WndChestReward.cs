@@ -191,11 +191,11 @@ public class WndChestReward : BaseWndSingleton<WndChestReward, WndChestRewardMon
         mono.goRewardItems.SetVisible(false);
 
         RewardData item = null;
-        // While ChestIsUnLock is set, a type 1 chest always gives skin 11003 and neither rolls the
+        // While ChestIsUnLock is set, a type 1 chest always gives card 11003 and neither rolls the
         // drop nor reports to the season pass.
         if (WndToutorial.ChestIsUnLock && openType == 1)
         {
-            item = new RewardData() { RewardType = (int)RewardType.skin, RewardParam = "11003" };
+            item = new RewardData() { RewardType = (int)RewardType.Card, RewardParam = "11003" };
         }
         else
         {

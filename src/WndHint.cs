@@ -1,4 +1,4 @@
-using TimerSystem;
+using static TimerSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

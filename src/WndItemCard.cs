@@ -2,7 +2,6 @@ using Coffee.UIEffects;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Uil;
 
 /// <summary>
 /// Card tile showing icon, level, cost and upgrade progress; a click opens the detail window for

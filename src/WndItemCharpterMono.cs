@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Valnotia.Localization;
-using SerializableDriven;
 using DG.Tweening;
 
 /// <summary>
@@ -38,12 +36,12 @@ public class WndItemCharpterMono : MonoBehaviour
 
     private void OnEnable()
     {
-        Messenger.AddListener(ListenType.Common.RefreshCurrency.ToString(), OnRefreshCurrency);
+        Messenger.AddListener(MessengerEvent.RefreshCurrency, OnRefreshCurrency);
     }
 
     private void OnDisable()
     {
-        Messenger.RemoveListener(ListenType.Common.RefreshCurrency.ToString(), OnRefreshCurrency);
+        Messenger.RemoveListener(MessengerEvent.RefreshCurrency, OnRefreshCurrency);
     }
 
     public void SetData(LevelConfigData data)

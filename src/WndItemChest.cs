@@ -61,15 +61,15 @@ public class WndItemChest : MonoBehaviour
     
     protected void AddListener()
     {
-        Messenger.AddListener(EventKey.RefreshLocalText, RefreshLocalText);
-        Messenger<int>.AddListener(EventKey.RefreshKeyState, RefreshKeyState);
-        Messenger.AddListener(EventKey.RefreshGuarantState, RefreshGuarantState);
+        Messenger.AddListener(MessengerEvent.RefreshLocalText, RefreshLocalText);
+        Messenger<int>.AddListener(MessengerEvent.RefreshKeyState, RefreshKeyState);
+        Messenger.AddListener(MessengerEvent.RefreshGuarantState, RefreshGuarantState);
     }
     protected void RemoveListener()
     {
-        Messenger.RemoveListener(EventKey.RefreshLocalText, RefreshLocalText);
-        Messenger<int>.RemoveListener(EventKey.RefreshKeyState, RefreshKeyState);
-        Messenger.RemoveListener(EventKey.RefreshGuarantState, RefreshGuarantState);
+        Messenger.RemoveListener(MessengerEvent.RefreshLocalText, RefreshLocalText);
+        Messenger<int>.RemoveListener(MessengerEvent.RefreshKeyState, RefreshKeyState);
+        Messenger.RemoveListener(MessengerEvent.RefreshGuarantState, RefreshGuarantState);
     }
     private void RefreshLocalText()
     {

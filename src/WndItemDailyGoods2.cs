@@ -250,9 +250,9 @@ public class WndItemDailyGoods2 : MonoBehaviour
                 chestRewardPanel = null;
             }
         };
-        // Skill cards pass an id and a count. Other rewards pass 0 and use the first field as the
+        // Cards pass an id and a count. Other rewards pass 0 and use the first field as the
         // amount.
-        if (data.RewardType == (int)RewardType.SkillCard)
+        if (data.RewardType == (int)RewardType.Card)
         {
             ChestRewardPanel.Open((RewardType)data.RewardType, reward[0], reward[1], callback, new Vector3(0, -270, 0), true);
             ChestRewardPanel.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
@@ -266,7 +266,7 @@ public class WndItemDailyGoods2 : MonoBehaviour
 
     private void UpdateSliderUI(int cardId)
     {
-        CardData.Info info = BasePrefData<CardData>.Instance.Get(cardId);
+        Info info = BasePrefData<CardData>.Instance.Get(cardId);
         int quality = 1;
         if (cardId > 10000)
         {

@@ -99,7 +99,7 @@ public class WndItemDiamond2Gold : BaseWndItem<WndItemDiamond2GoldMono>
                 chestRewardPanel = null;
             }
         };
-        if (data.RewardType == (int)RewardType.SkillCard)
+        if (data.RewardType == (int)RewardType.Card)
         {
             ChestRewardPanel.Open((RewardType)data.RewardType, reward[0], reward[1], callback, new Vector3(0, -270, 0), true);
             ChestRewardPanel.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);

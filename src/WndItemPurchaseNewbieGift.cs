@@ -93,7 +93,7 @@ public class WndItemPurchaseNewbieGift : MonoBehaviour
     {
         CommonFunction.SetTxt(txtCost, UnityIAPManeger.instance.GetPriceString(productId));
         // The store's original price uses the same factor of 4 as the placeholder.
-        CommonFunction.SetTxt(txtOriginal, string.Format("<s color=@FF0000>{0}</s>", UnityIAPManeger.instance.GetPriceString(productId, value : 4)));
+        CommonFunction.SetTxt(txtOriginal, string.Format("<s color=@FF0000>{0}</s>", UnityIAPManeger.instance.GetPriceString(productId, multiply : 4)));
     }
 
 }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Valnotia.Localization;
 
 /// <summary>
 /// Draws one reward of any RewardType into a shared item layout; each case sets every field so a

@@ -87,7 +87,7 @@ public class WndItemSPRewardMono : MonoBehaviour
             // Chests have no count, so the number is hidden and the icon is moved to fill the
             // space. The offset must be put back to zero in the other branch, because rows are
             // refreshed in place.
-            if (reward.RewardType == (int)ERewardType.Chest)
+            if (reward.RewardType == (int)RewardType.NewChest)
             {
                 ImgPurchaseNum.gameObject.SetActive(false);
                 ImgPurchaseIcon.transform.localPosition = new Vector3(13, 26, 0);
@@ -122,7 +122,7 @@ public class WndItemSPRewardMono : MonoBehaviour
         reward = BaseRefDataSingleton<RefRewardList, RewardData>.Instance.Get(Data.FreeReward);
         if (reward != null)
         {
-            if (reward.RewardType == (int)ERewardType.Chest)
+            if (reward.RewardType == (int)RewardType.NewChest)
             {
                 ImgFreeNum.gameObject.SetActive(false);
                 ImgFreeIcon.transform.localPosition = new Vector3(13, 26, 0);
@@ -207,7 +207,7 @@ public class WndItemSPRewardMono : MonoBehaviour
         {
             // Unlike SetData, this has no null check, so a missing reward id throws here.
             var rewardData = BaseRefDataSingleton<RefRewardList, RewardData>.Instance.Get(Data.Reward);
-            if (rewardData.RewardType == (int)ERewardType.Chest)
+            if (rewardData.RewardType == (int)RewardType.NewChest)
             {
                 BaseWndSingleton<WndSeasonPass, WndSeasonPassMono>.Instance.NewChestPanel.Open(rewardData, itemPurchase.transform.position);
             }
@@ -232,7 +232,7 @@ public class WndItemSPRewardMono : MonoBehaviour
         else
         {
             var rewardData = BaseRefDataSingleton<RefRewardList, RewardData>.Instance.Get(Data.FreeReward);
-            if (rewardData.RewardType == (int)ERewardType.Chest)
+            if (rewardData.RewardType == (int)RewardType.NewChest)
             {
                 BaseWndSingleton<WndSeasonPass, WndSeasonPassMono>.Instance.NewChestPanel.Open(rewardData, itemFree.transform.position);
             }

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
-using Valnotia.Localization;
 using Valnotia.Timer;
 using SuperScrollView;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using Valnotia.Localization;
 
 /// <summary>
 /// View fields for the pass unlock window; the controller sets the cost text and button state.

@@ -780,6 +780,6 @@ public class WndTimerTaskMono : BaseMono
     {
         base.OpenAsMdiWnd();
         WndTimerTask.Instance.OnOpen();
-        this.RegistOnDrag(false);
+        ScrollRepeater.RegistOnDrag(this, false);
     }
 }

@@ -190,7 +190,7 @@ namespace SkillTrigger
 
         public override void Start()
         {
-            if (damageTarget == SkillDamageTarget.Self ||damageTarget == SkillDamageTarget.All ||damageTarget == SkillDamageTarget.SameSide)
+            if (damageTarget == SkillDamageTarget.Enemy ||damageTarget == SkillDamageTarget.All ||damageTarget == SkillDamageTarget.SameSide)
             {
                     if (tv.skillConfigData.SkillBuff.Length > 0)
                     {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an object driven by a StateControl; the states cast it back to its own type.
+/// </summary>
+public interface IStateObj
+{
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's Gizmos (editor scene-view drawing): holds its colour and draws nothing.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+    }
+}

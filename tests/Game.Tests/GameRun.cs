@@ -1,0 +1,37 @@
+// Starts the game through the host's own scene registration, on a fresh save, for one test.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public class GameRun : IDisposable
+    {
+        readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
+
+        public GameRun()
+        {
+            EngineLoop.Reset();
+            PlayerPrefs.UseFile(save);
+            Host.Program.Start();
+        }
+
+        public void Frames(int n) => EngineLoop.Frames(n);
+
+        public string Run(string command)
+        {
+            var output = new StringWriter();
+            Host.Commands.Run(command, output);
+            return output.ToString();
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            File.Delete(save);
+        }
+    }
+}
