@@ -1,10 +1,8 @@
 /// <summary>
-/// Further values of DailyShopConfigData.ItemType, after those of DailyShopConfigType.
+/// A value of DailyShopConfigData.ItemType as the item window reads it: the common item (gold) of
+/// DailyShopConfigType.CommonItem shows the fixed icon "atlas|sprite" of FixedIcon.
 /// </summary>
 public enum ItemType
 {
-    /// <summary>
-    /// 宝箱: its icon is "atlas|sprite" in FixedIcon
-    /// </summary>
-    Chest = 3
+    Chest = 0
 }
