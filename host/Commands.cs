@@ -1,4 +1,4 @@
-// The host's console: step N, click NAME, drag FROM TO, key K, show, quit.
+// The host's console: step N, click NAME (a map tile: a mouse press on it), drag FROM TO, key K, show, quit (NAME#k names the k-th object of that name).
 using System;
 using System.IO;
 using UnityEngine;
@@ -19,8 +19,19 @@ namespace Host
                     EngineLoop.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
                     break;
                 case "click":
-                    var target = Find(words, 1, output);
-                    if (target != null && !PointerDriver.Click(target)) output.WriteLine("nothing took the click on " + words[1]);
+                    // The name may hold spaces (a map tile is named "(x, y) id").
+                    var target = Find(words.Length > 2 ? new[] { words[0], string.Join(" ", words, 1, words.Length - 1) } : words, 1, output);
+                    if (target == null) break;
+                    // A scene object with a collider (a map tile) takes the mouse: pressed on its screen point, held a frame, released.
+                    if (!(target.transform is RectTransform) && target.GetComponentInChildren<Collider>() != null)
+                    {
+                        Vector2 at = PointerDriver.ScreenPosition(target);
+                        Input.SetMouse(at, true);
+                        EngineLoop.Frames(2);
+                        Input.SetMouse(at, false);
+                        EngineLoop.Frame();
+                    }
+                    else if (!PointerDriver.Click(target)) output.WriteLine("nothing took the click on " + words[1]);
                     break;
                 case "drag":
                     GameObject from = Find(words, 1, output), to = Find(words, 2, output);
@@ -45,7 +56,11 @@ namespace Host
         static GameObject Find(string[] words, int i, TextWriter output)
         {
             if (words.Length <= i) { output.WriteLine("name missing"); return null; }
-            var go = GameObject.Find(words[i]);
+            // NAME#k: the k-th active object of that name, in the order they were made (e.g. the grid's cells).
+            int hash = words[i].LastIndexOf('#');
+            var go = hash > 0 && int.TryParse(words[i].Substring(hash + 1), out int k)
+                ? System.Linq.Enumerable.ElementAtOrDefault(System.Linq.Enumerable.Where(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == words[i].Substring(0, hash)), k - 1)?.gameObject
+                : GameObject.Find(words[i]);
             if (go == null) output.WriteLine("no active object named " + words[i]);
             return go;
         }

@@ -18,9 +18,10 @@ namespace Host
             return 0;
         }
 
-        /// <summary>Data folder, scenes, scene 0 (tests start the game the same way).</summary>
+        /// <summary>Local time server, data folder, scenes, scene 0 (tests start the game the same way).</summary>
         public static void Start()
         {
+            Environment.SetEnvironmentVariable("GAME_NTP_SERVER", TimeServer.NtpServer.Start());
             Resources.DataPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
             Scenes.Register();
             SceneManager.LoadScene(0);

@@ -187,12 +187,12 @@ public class ChestPopPanel : MonoBehaviour
             data.ChangeCardCount);
         RewardCoinNumber.text = data.RewardCoinNum.ToString();
         int totalCount = 0;
-        // QualityCount holds entries split by '|', each entry a quality and a count; "3,2|4,1"
+        // QualityCount holds entries split by '|', each entry a quality and a count; "3_2|4_1"
         // gives two quality-3 cards and one quality-4 card, so the total is 3.
         var qualitys = data.QualityCount.Split('|');
         foreach (var quality in qualitys)
         {
-            var quailtyCount = ValueParseTool.ToIntList(quality);
+            var quailtyCount = ValueParseTool.ToIntList(quality, '_');
             // Only qualities 3 and 4 have slots here; other qualities still add to totalCount but
             // get no slot of their own.
             if (quailtyCount[0] == 3)

@@ -66,7 +66,7 @@ public class GameControl
     private float daoJiShiTime = 50;
 
     /// <summary> 卡池(可抽卡的关卡数据) </summary>
-    public StageConfigData StageConfigData;
+    public StageConfigData StageConfigData = new StageConfigData { Rate = 1 };
 
     /// <summary> 倒计时剩余时间 </summary>
     public float DaoJiShiTiming;
@@ -269,7 +269,11 @@ public class GameControl
     public List<FightUnit> NewRandomEnemyFightUnits(int chapter, Vector2Int posIndex) {
         List<FightUnit> units = new List<FightUnit>();
         MapGridData mapGridData = BasePrefData<ChaptersMapData>.Instance.GetMapData(chapter).Grids.Find(i => i.Index == posIndex);
-
+        // No monster stands on this point (a battle entered from the main screen): the squad is rolled for its day.
+        if (mapGridData == null || mapGridData.Monster == null || mapGridData.Monster.Datas.Count == 0)
+        {
+            return NewRandomEnemyFightUnits(chapter, posIndex, LevelData.EnemyLevel);
+        }
         for (int i = 0; i < mapGridData.Monster.Datas.Count; i++)
         {
             BattleMonsterData battleMonsterData = mapGridData.Monster.Datas[i];

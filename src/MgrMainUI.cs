@@ -54,6 +54,8 @@ public class MgrMainUI : MonoBehaviour
     public WndCurrencyExchangeMono wndCurrencyExchangeMono;
     public WndCardMono wndCardMono;
     public WndSkillMono wndSkillMono;
+    public WndTalentMono wndTalentMono;
+    public WndTalentResultMono wndTalentResultMono;
 
     public ChestOpenPanel ChestOpenPanel
     {
@@ -223,6 +225,8 @@ public class MgrMainUI : MonoBehaviour
         WndCurrencyExchange.Instance.OnInit(wndCurrencyExchangeMono);
         WndCard.Instance.OnInit(wndCardMono);
         WndSkill.Instance.OnInit(wndSkillMono);
+        WndTalent.Instance.OnInit(wndTalentMono);
+        WndTalentResult.Instance.OnInit(wndTalentResultMono);
     }
 
     void OnDestroy()

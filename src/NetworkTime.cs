@@ -5,7 +5,10 @@ using UnityEngine;
  
 public class NetworkTime: BaseSingleton<NetworkTime>{
 
-    protected static string[] TimeServerHost = new string[] { "ntp7.aliyun.com", "time.windows.com", "time.nist.gov", "time.apple.com", "time.asia.apple.com", "pool.ntp.org", "time.google.com", "time.cloudflare.com", "time.hko.hk", "ntp.nict.jp", "time.nist.gov", "ntp.tuna.tsinghua.edu.cn", "ntp.neu.edu.cn", "ntp.nc.u-tokyo.ac.jp", "ntp.ix.ru" };
+    // GAME_NTP_SERVER (host:port), when set, takes the place of the host list below (e.g. a local time server).
+    protected static string[] TimeServerSetting = Environment.GetEnvironmentVariable("GAME_NTP_SERVER")?.Split(':');
+    protected static int TimeServerPort = TimeServerSetting != null ? int.Parse(TimeServerSetting[1]) : 123;
+    protected static string[] TimeServerHost = TimeServerSetting != null ? new[] { TimeServerSetting[0] } : new string[] { "ntp7.aliyun.com", "time.windows.com", "time.nist.gov", "time.apple.com", "time.asia.apple.com", "pool.ntp.org", "time.google.com", "time.cloudflare.com", "time.hko.hk", "ntp.nict.jp", "time.nist.gov", "ntp.tuna.tsinghua.edu.cn", "ntp.neu.edu.cn", "ntp.nc.u-tokyo.ac.jp", "ntp.ix.ru" };
 
     private long ntpTimestamp = 0;
     public DateTime NtpDateTime { get; private set; }
@@ -48,7 +51,7 @@ public class NetworkTime: BaseSingleton<NetworkTime>{
                 // 0x1B sets the first byte of a client request; the reply overwrites the same
                 // buffer.
                 ntpData[0] = 0x1B; // LeapIndicator = 0 (no warning), VersionNum = 3 (IPv4 only), Mode = 3 (Client Mode)
-                IPEndPoint ipEndPoint = new IPEndPoint(Dns.GetHostEntry(host).AddressList[0], 123);
+                IPEndPoint ipEndPoint = new IPEndPoint(Dns.GetHostEntry(host).AddressList[0], TimeServerPort);
                 Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.ReceiveTimeout = 5000;
                 socket.Connect(ipEndPoint);
@@ -87,7 +90,7 @@ public class NetworkTime: BaseSingleton<NetworkTime>{
         try
         {
             var end = Dns.EndGetHostEntry(ar);
-            IPEndPoint ipEndPoint = new IPEndPoint(end.AddressList[0], 123);
+            IPEndPoint ipEndPoint = new IPEndPoint(end.AddressList[0], TimeServerPort);
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             socket.ReceiveTimeout = 5000;
             socket.BeginConnect(ipEndPoint, ConnectAsync, new StateObject

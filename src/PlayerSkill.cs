@@ -44,9 +44,8 @@ public class PlayerSkill : BasePrefData<PlayerSkill>
     public void Add(int id, int num)
     {
         var info = Get(id);
-        // Relies on Info from Get carrying Id 0 only for a requested id of 0; a fresh Info for any
-        // other id keeps that id, so this branch seldom runs and Lv stays at its default.
-        if (info.Id == 0)
+        // A skill not yet in Data starts at its table's initial level.
+        if (!Exist(id))
         {
             var cfg = BaseRefDataSingleton<RefSkillConfigList, SkillConfigData>.Instance.Get(id);
             info.Id = id;

@@ -353,6 +353,13 @@ public class ResultPanel : MonoBehaviour
             {
                 CommonFunction.AddNewReward(rewardDatas[i], 1, null, "战斗胜利关卡奖励");
             }
+            if (doubleGet)
+            {
+                for (int i = 0; i < rewardDatas.Count; i++)
+                {
+                    CommonFunction.AddNewReward(rewardDatas[i], 1, null, "战斗胜利关卡奖励");
+                }
+            }
             BasePrefData<PlayerData>.Instance.Save();
         }
         else if (battleResultType == BattleResultType.DefeatGlobal)

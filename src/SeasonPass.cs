@@ -405,6 +405,7 @@ public class SeasonPass : BasePrefData<SeasonPass>
         {
             FreeRcv.Add(temp.ID);
         }
+        Save();
 
         CommonFunction.AddNewReward(BaseRefDataSingleton<RefRewardList, RewardData>.Instance.Get(adv ? temp.Reward : temp.FreeReward), 1, null, mark);
 

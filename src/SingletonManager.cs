@@ -103,11 +103,15 @@ public class SingletonManager : MonoBehaviour
         LoadingCanvas.Instance.Open();
         // Fight data is reset and the scene loaded only inside the callback, after the energy step
         // has finished.
-        CommonFunction.ProcessingPlayerEnergy(castEnergy ? 5 : 0, false, Vector3.zero, () =>
+        if (!CommonFunction.ProcessingPlayerEnergy(castEnergy ? 5 : 0, false, Vector3.zero, () =>
         {
             BasePrefData<FightData>.Instance.Init();
             LoadGameScene();
-        });
+        }))
+        {
+            // Refused for want of energy: nothing loads, so the loading screen closes again.
+            LoadingCanvas.Instance.Close();
+        }
     }
 
     void LoadGameScene()

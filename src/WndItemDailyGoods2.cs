@@ -199,8 +199,10 @@ public class WndItemDailyGoods2 : MonoBehaviour
                 new Callback(
                 () =>
             {
-                // The reward is granted before the deal is marked purchased, then every buy
-                // control is hidden.
+                // The diamond price is paid first (too few diamonds: a hint and nothing more); the
+                // reward is granted before the deal is marked purchased, then every buy control is
+                // hidden.
+                if (!CommonFunction.ProcessingPlayerCT(costNum, false, Vector3.zero, null, true, dailyShopConfigData.Mark)) return;
                 CommonFunction.AddNewReward(RewardData, 1, transform, dailyShopConfigData.Mark);
                 BasePrefData<DailyShopData>.Instance.Purchased(Data.Uid);
                 goBuy.SetActive(false);

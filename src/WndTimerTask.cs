@@ -193,6 +193,9 @@ public class WndItemTimerTaskMono : MonoBehaviour
                 }
 
             }
+            // Each timer tick counts the remaining time down by one second.
+            if (count)
+                lastTime--;
         }
         else if (lastTime == 0)
         {

@@ -71,9 +71,13 @@ public class WndUtil
         }
         else if (wndName == "WndStage")
         {
-            // WndStage only clears the singleton and never opens anything, so mono stays null and
-            // the parenting below is skipped.
-            BaseWndSingleton<WndStage, WndStageMono>.Instance = null;
+            if (BaseWndSingleton<WndStage, WndStageMono>.Instance.mono == null)
+            {
+                BaseWndSingleton<WndStage, WndStageMono>.Instance = null;
+                BaseWndSingleton<WndStage, WndStageMono>.Instance.OnInit(CreateMono(wndName, parent) as WndStageMono);
+            }
+            mono = BaseWndSingleton<WndStage, WndStageMono>.Instance.mono;
+            BaseWndSingleton<WndStage, WndStageMono>.Instance.OnOpen();
         }
         else if (wndName == "WndFightTest")
         {

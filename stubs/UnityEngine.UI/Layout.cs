@@ -7,8 +7,33 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class GridLayoutGroup : MonoBehaviour
     {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize = new Vector2(100f, 100f);
         public Vector2 spacing = Vector2.zero;
+        public Constraint constraint;
+        public int constraintCount = 2;
+
+        // Lays the active children out in cells, row by row from the top left, as the layout pass does each frame.
+        void LateUpdate()
+        {
+            var rt = transform as RectTransform;
+            var cells = new System.Collections.Generic.List<RectTransform>();
+            foreach (Transform child in transform)
+                if (child.gameObject.activeSelf && child is RectTransform crt && !(child.GetComponent<LayoutElement>()?.ignoreLayout ?? false)) cells.Add(crt);
+            if (rt == null || cells.Count == 0) return;
+            float width = rt.rect.width, height = rt.rect.height;
+            int cols = constraint == Constraint.FixedColumnCount ? constraintCount
+                : constraint == Constraint.FixedRowCount ? Mathf.CeilToInt(cells.Count / (float)Mathf.Max(1, constraintCount))
+                : Mathf.Max(1, Mathf.FloorToInt((width + spacing.x) / (cellSize.x + spacing.x)));
+            cols = Mathf.Max(1, cols);
+            for (int i = 0; i < cells.Count; i++)
+            {
+                int col = i % cols, row = i / cols;
+                cells[i].sizeDelta = cellSize;
+                cells[i].anchoredPosition = new Vector2(-rt.pivot.x * width + cellSize.x / 2 + col * (cellSize.x + spacing.x),
+                    (1 - rt.pivot.y) * height - cellSize.y / 2 - row * (cellSize.y + spacing.y));
+            }
+        }
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -27,7 +27,9 @@ namespace UnityEngine
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; }
-        public RenderTexture targetTexture { get; set; }
+        // Not an auto-property: none by default, so the scene's inspector pass leaves it empty (the screen).
+        RenderTexture target;
+        public RenderTexture targetTexture { get => target; set => target = value; }
 
         int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;

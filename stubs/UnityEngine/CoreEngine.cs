@@ -153,10 +153,15 @@ namespace UnityEngine
         }
 
         static GameObject mouseTarget;
-        // OnMouseDown / OnMouseUp / OnMouseUpAsButton to the collider under the mouse, through the main camera, as Unity sends them.
+        // OnMouseDown / OnMouseDrag / OnMouseUp / OnMouseUpAsButton to the collider under the mouse, through the main camera, as Unity sends them.
         static void MouseMessages()
         {
-            if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0)) return;
+            if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0))
+            {
+                // Each frame the button stays held after the press, to the pressed collider.
+                if (Input.GetMouseButton(0) && mouseTarget != null) mouseTarget.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+                return;
+            }
             var cam = Camera.main;
             GameObject hit = cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var info) ? info.collider.gameObject : null;
             if (Input.GetMouseButtonDown(0))

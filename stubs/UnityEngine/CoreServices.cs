@@ -242,6 +242,13 @@ namespace UnityEngine
                 p.Readable = p.Writable = true;
                 return p;
             }
+            // As Unity's serializer, a class without a parameterless constructor is made without running one.
+            protected override JsonObjectContract CreateObjectContract(Type t)
+            {
+                var c = base.CreateObjectContract(t);
+                if (c.DefaultCreator == null && !t.IsAbstract && !t.IsInterface) c.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                return c;
+            }
         }
         internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {

@@ -16,7 +16,20 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             PlayerPrefs.UseFile(save);
+            ForgetSaves();
             Host.Program.Start();
+        }
+
+        // The saved data classes keep their loaded instance in a static field: a new save file starts them anew.
+        internal static void ForgetSaves()
+        {
+            foreach (var t in typeof(PlayerData).Assembly.GetTypes())
+                for (var b = t.BaseType; b != null; b = b.BaseType)
+                    if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(BasePrefData<>) && !t.IsAbstract)
+                    {
+                        b.GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+                        break;
+                    }
         }
 
         public void Frames(int n) => EngineLoop.Frames(n);

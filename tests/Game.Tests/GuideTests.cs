@@ -1,0 +1,140 @@
+// Config-driven guides (GuideManager, GuideConfig.json): a new player's guides shown, clicked through and saved.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GuideTests
+    {
+        const string Bubble = "GuideCanvas/PaoPaoTalk/Mask";
+
+        /// <summary>The saved-data singletons outlive a save file in this process: each start reads its own save.</summary>
+        static void ForgetSavedData()
+        {
+            foreach (var t in typeof(PlayerData).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(BasePrefData<>)))
+                t.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        static GameRun NewPlayer()
+        {
+            ForgetSavedData();
+            var game = new GameRun();
+            game.Frames(60);
+            return game;
+        }
+
+        /// <summary>Quits and starts the game again on the same save file.</summary>
+        static void Restart(GameRun game)
+        {
+            string save = PlayerPrefs.FilePath;
+            EngineLoop.Reset();
+            ForgetSavedData();
+            PlayerPrefs.UseFile(save);
+            Host.Program.Start();
+            game.Frames(60);
+        }
+
+        /// <summary>The text of the bubble while it is on screen (it slides out of view when closed).</summary>
+        static string BubbleText()
+        {
+            var talk = GuideManager.Instance.PaoPaoTalk;
+            return talk.gameObject.activeInHierarchy && talk.Mask.gameObject.activeInHierarchy ? talk.TxtContent.text : null;
+        }
+
+        static int[] Passed() => BasePrefData<GuideData>.Instance.PassGuideIds.ToArray();
+
+        [Fact]
+        public void NewPlayersGuidesAreShownClickedThroughAndSaved()
+        {
+            using var game = NewPlayer();
+            // 101 on the starting deck: a bubble, then the first card of the grid under the mask.
+            Assert.Equal("Pick the cards you take to war, then set out!", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            Assert.Equal("Tap this card to add it to your team.", BubbleText());
+            Assert.True(GuideManager.Instance.GuideMask.gameObject.activeSelf);
+            var finger = GameObject.Find("GuideFinger(Clone)");
+            Assert.Equal(new GuideFlag[] { finger.transform.parent.GetComponent<GuideFlag>() }, GuideFlag.FindGuideFlag(109, 0));
+            game.Run("click GuideFinger(Clone)");
+            game.Frames(30);
+            Assert.False(GuideManager.Instance.GuideMask.gameObject.activeSelf);
+            Assert.Equal(new[] { 101 }, Passed());
+
+            // 301 after the deck is confirmed; 302 after the first walk (to a free tile ahead).
+            game.Run("click UseBtn");
+            game.Run("click BtnStart");
+            game.Frames(200);
+            Assert.Equal("Tap a tile ahead to walk.", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            var role = BasePrefData<MapRoleData>.Instance.RolePos;
+            var tile = MapManager.Instance.Items.Find(i => i.MapGridData.Base.Active && i.GetIndex().y == role.y + 1 && i.MapGridData.Base.BType != MapElemBaseType.Sea
+                && i.MapGridData.GetData(MapElemType.MapElemEventData) == null && i.MapGridData.GetData(MapElemType.MapElemObstacleData) == null);
+            game.Run("click " + tile.name);
+            game.Frames(300);
+            Assert.Equal(tile.GetIndex(), BasePrefData<MapRoleData>.Instance.RolePos);
+            Assert.Equal("Each step costs 1 energy.", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            Assert.Null(BubbleText());
+
+            Assert.Equal(new[] { 101, 301, 302 }, Passed());
+
+            // The next start: none of those again; the main screen's guide 102 leads to the cards page (flag 103/1).
+            Restart(game);
+            Assert.Equal("The buttons below switch pages.", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            Assert.Equal("Tap here to open your cards.", BubbleText());
+            var page = GameObject.Find("GuideFinger(Clone)").transform.parent;
+            Assert.Equal("Equip", page.GetComponent<ScrollButton>().Data.ParamKey);
+            Assert.Equal(GuideUIFlag.MainSubUI, page.GetComponent<GuideFlag>().FlagLargeId);
+            game.Run("click GuideFinger(Clone)");
+            game.Frames(30);
+            Assert.Equal("Cards level up here once you have enough copies.", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            Assert.False(GuideManager.Instance.IsGuiding());
+            Assert.Equal(new[] { 101, 301, 302, 102 }, Passed());
+
+            Restart(game);
+            Assert.False(GuideManager.Instance.IsGuiding());
+            Assert.Null(BubbleText());
+        }
+
+        [Fact]
+        public void PassedGuideIsNotShownAgain()
+        {
+            using var game = NewPlayer();
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            game.Run("click GuideFinger(Clone)");
+            game.Frames(30);
+            Assert.Contains(101, Passed());
+
+            // The deck was not confirmed: the starting-deck panel opens again and asks for 101, which stays passed.
+            Restart(game);
+            Assert.True(MgrMainUI.Ins.SelectGoToWarPanel.gameObject.activeInHierarchy);
+            Assert.False(GuideManager.Instance.IsGuiding());
+            Assert.Null(BubbleText());
+            GuideManager.Instance.TriggerLargeGuide(101);
+            game.Frames(30);
+            Assert.False(GuideManager.Instance.IsGuiding());
+
+            // A guide whose PassCondition is not passed waits; with the switch off every guide counts as passed.
+            GuideManager.Instance.TriggerLargeGuide(302);
+            game.Frames(30);
+            Assert.False(GuideManager.Instance.IsGuiding());
+            GameConfig.Instance.引导开关 = false;
+            Assert.True(GuideManager.Instance.PassedLargeGuide(303));
+            GuideManager.Instance.TriggerLargeGuide(303);
+            game.Frames(30);
+            Assert.False(GuideManager.Instance.IsGuiding());
+            GameConfig.Instance.引导开关 = true;
+            GuideManager.Instance.TriggerLargeGuide(303);
+            game.Frames(30);
+            Assert.Equal("Choose one of the three cards.", BubbleText());
+        }
+    }
+}
