@@ -170,6 +170,8 @@ namespace Host
             map.InitGoGo = true;
             Inspector.Add<MgrUIText>(Root("MgrUIText"));
             Inspector.Add<TimerSystem>(Root("TimerSystem"));
+            // The pool loads the lobby effects too, and the card items of the menu return their models to it.
+            Inspector.Add<GamePool>(Root("GamePool")).PoolObjStay = Root("PoolObjStay").transform;
         }
 
         /// <summary>
@@ -211,6 +213,8 @@ namespace Host
             ui.StarUIRoot = Child(canvas, "StarUIRoot").transform;
             ui.wndHintMono = View<WndHintMono>(canvas, "Fight", "wndHintMono");
             ui.WndEventMono = View<WndEventMono>(canvas, "Fight", "WndEventMono");
+            // The event panels (normal, chest, card operation) open on their own, outside the closed choice window.
+            ui.WndEventMono.eventDetails = View<RectTransform>(canvas, "Fight", "eventDetails").GetComponentsInChildren<EventDetailBase>(true);
             ui.console = View<CombatConsole>(canvas, "Fight", "console");
             ui.recruitPanel = View<RecruitPanel>(canvas, "Fight", "recruitPanel");
             ui.resultPanel = View<ResultPanel>(canvas, "Fight", "resultPanel");

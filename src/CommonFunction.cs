@@ -640,6 +640,7 @@ public static class CommonFunction
     public static void ProcessingPlayerExp(int exp, Vector3 pos)
     {
         BasePrefData<PlayerData>.Instance.AddExp(exp);
+        Messenger.Broadcast("UPDATE_EXP_UI");
     }
 
     /// <summary>

@@ -114,15 +114,15 @@ namespace UnityEngine.EventSystems
             EventSystem.current.pointerOverObject = null;
         }
 
-        // One line "path: text" for each active Text and TMP text, path being the names from the
-        // root down joined with '/' (line breaks in the text shown as \n).
+        // One line "path: text" for each active Text and TMP text that is not empty, path being the
+        // names from the root down joined with '/' (line breaks in the text shown as \n).
         public static string Show()
         {
             var sb = new StringBuilder();
             foreach (var graphic in Object.FindObjectsOfType<Graphic>())
             {
                 string text = graphic is Text t ? t.text : graphic is TMPro.TMP_Text tmp ? tmp.text : null;
-                if (text == null || !graphic.gameObject.activeInHierarchy) continue;
+                if (string.IsNullOrEmpty(text) || !graphic.gameObject.activeInHierarchy) continue;
                 var names = new List<string>();
                 for (Transform tr = graphic.transform; tr != null; tr = tr.parent) names.Insert(0, tr.name);
                 sb.Append(string.Join("/", names)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');

@@ -9,9 +9,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class DevToolsTests
+    public class DevToolsTests : IDisposable
     {
         static PlayerData Player => BasePrefData<PlayerData>.Instance;
+
+        /// <summary>The saved-data singletons outlive a test's save file in this process: each start reads its own
+        /// save, and none of this class's saves is left behind for the next test.</summary>
+        static void ForgetSavedData()
+        {
+            foreach (var t in typeof(PlayerData).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(BasePrefData<>)))
+                t.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        public void Dispose() => ForgetSavedData();
 
         /// <summary>
         /// Starts the game with the tester's values set on the GameConfig object once StartGame's objects exist, before
@@ -19,9 +29,7 @@ namespace Game.Tests
         /// </summary>
         static GameRun Start(Action<GameConfig> set, int frames = 5, string save = null)
         {
-            // The saved-data singletons outlive a test's save file in this process: each start reads its own save.
-            foreach (var t in typeof(PlayerData).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(BasePrefData<>)))
-                t.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            ForgetSavedData();
             Host.Scenes.OnStartGameBuilt = go => set(go.GetComponent<GameConfig>());
             try
             {

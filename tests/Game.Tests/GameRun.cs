@@ -17,6 +17,10 @@ namespace Game.Tests
             EngineLoop.Reset();
             PlayerPrefs.UseFile(save);
             ForgetSaves();
+            // A new process starts these anew too, whatever a test before left in them.
+            LevelUpPanel.OpeningLevelUpPanel = false;
+            foreach (var t in new[] { typeof(GameControl), typeof(GameModel) })
+                t.GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             Host.Program.Start();
         }
 

@@ -1,4 +1,4 @@
-// Main-screen jobs (issue 12) through the host's scenes: tabs, settings, daily bonus, energy, chapter pick, army, run items, starting deck.
+// Main-screen jobs (issue 12) through the host's scenes: tabs (unlocked by a real level-up), settings, daily bonus, energy, chapter pick, army, run items, starting deck.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -14,6 +14,18 @@ namespace Game.Tests
             return game;
         }
 
+        // Picks two cards through the card popup (the first where the guide points) and starts the run.
+        static void PickDeck(GameRun game)
+        {
+            foreach (var (line, frames) in new[] { ("click GuideCanvas/PaoPaoTalk/Mask", 5), ("click GuideFinger(Clone)", 5), ("click UseBtn", 30),
+                ("click Canvas/MgrMainUI/SelectGoToWarPanel(Clone)/scrollRect/viewPoint/content/gridActive/骷髅法师/click", 5), ("click UseBtn", 30),
+                ("click BtnStart", 120), ("click GuideCanvas/PaoPaoTalk/Mask", 10) })
+            {
+                Assert.Equal("", game.Run(line));
+                game.Frames(frames);
+            }
+        }
+
         [Fact]
         public void LockedTabSaysSoAndOpenTabSwitchesPage()
         {
@@ -27,9 +39,18 @@ namespace Game.Tests
             PointerDriver.Click(panel.lstBtn[card].gameObject);
             game.Frames(90);
             Assert.True(panel.lstBtn[card].selected);
-            BasePrefData<PlayerData>.Instance.Level = 3;
-            Messenger<int>.Broadcast("LEVEL_UP_OVER", 3);
+            // A real level-up: 5000 exp, then each reward panel of LevelUpPanel waits for a press.
+            game.Run("key U");
+            for (int i = 0; i < 40 && GameObject.Find("ChestRewardPanel(Clone)") != null; i++)
+            {
+                game.Frames(120);
+                game.Run("drag ChestRewardPanel(Clone) ChestRewardPanel(Clone)");
+            }
+            Assert.Equal(10, PlayerData.Instance.Level);
             Assert.False(talent.IsLock);
+            game.Run("click PageButton(Clone)#2");
+            game.Frames(90);
+            Assert.Contains("txtLv: 10", game.Run("show"));
         }
 
         [Fact]
@@ -45,11 +66,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DailyBonusOpensFromItsButton()
+        public void DailyBonusClaimsOnceADayAfterTheArmyGuide()
         {
             using var game = Start();
+            PickDeck(game);
+            // Guide 304 runs when the army panel closes; the bonus can be claimed after it.
+            game.Run("click btnArmy");
+            game.Frames(30);
+            game.Run("click CloseBtn");
+            game.Frames(30);
+            game.Run("click GuideCanvas/PaoPaoTalk/Mask");
+            game.Frames(10);
             game.Run("click btnDailyBonus");
-            Assert.Contains("WndDailyBonus(Clone)/goGrid/Day7/txtTitle: Day 7", game.Run("show"));
+            string shown = game.Run("show");
+            Assert.Contains("WndDailyBonus(Clone)/goGrid/Day7/txtTitle: Day 7", shown);
+            Assert.Contains("btnRecv/txtRecv: Claim", shown);
+            game.Run("click btnRecv");
+            Assert.Equal(200, PlayerData.Instance.Gold);
+            Assert.Equal(1, PlayerData.Instance.LoginNum);
+            Assert.True(PlayerData.Instance.LoginDate > 0);
+            Assert.Contains("no active object named btnRecv", game.Run("click btnRecv"));
+            Assert.Equal(200, PlayerData.Instance.Gold);
         }
 
         [Fact]
@@ -63,6 +100,30 @@ namespace Game.Tests
             game.Run("click btnVideo");
             game.Frames(2);
             Assert.Equal(energy + 5, PlayerData.Instance.Energy);
+        }
+
+        [Fact]
+        public void EnergyPriceRisesWithEachDiamondBuy()
+        {
+            using var game = Start();
+            PickDeck(game);
+            game.Run("click PageButton");
+            game.Frames(60);
+            for (int i = 0; i < 4; i++) game.Run("click btnDiamondAd");
+            Assert.Equal(160, PlayerData.Instance.Diamond);
+            game.Run("click PageButton(Clone)#2");
+            game.Frames(60);
+            game.Run("click goEnergy");
+            foreach (int price in new[] { 50, 100 })
+            {
+                Assert.Contains("txtDiamondCast: " + price, game.Run("show"));
+                game.Run("click btnDiamond");
+                game.Run("click btnYes");
+            }
+            Assert.Equal(10, PlayerData.Instance.Diamond);
+            Assert.Equal(300, PlayerData.Instance.Energy);
+            Assert.Equal(2, PlayerData.Instance.BuyEnergyCount);
+            Assert.Contains("txtDiamondCast: 200", game.Run("show"));
         }
 
         [Fact]
@@ -89,7 +150,7 @@ namespace Game.Tests
             Assert.Equal(BasePrefData<FightData>.Instance.Units.Count + BasePrefData<FightData>.Instance.UnitBag.Count, AllAliveCardPanel.Instance.items.Count);
             game.Run("click CloseBtn");
             game.Run("click btnEquip");
-            Assert.Contains("BottomExtPanel3(Clone)", game.Run("show"));
+            Assert.NotNull(GameObject.Find("BottomExtPanel3(Clone)"));
         }
 
         [Fact]
@@ -100,6 +161,11 @@ namespace Game.Tests
             game.Run("click BtnStart");
             Assert.Contains("Pick at least one card", game.Run("show"));
             Assert.False(BasePrefData<MapRoleData>.Instance.HasPopGoToWarPanel);
+            PickDeck(game);
+            Assert.True(BasePrefData<MapRoleData>.Instance.HasPopGoToWarPanel);
+            Assert.Equal(2, BasePrefData<PrepareWarData>.Instance.PrepareCards.Count);
+            Assert.Equal(2, BasePrefData<FightData>.Instance.Units.Count + BasePrefData<FightData>.Instance.UnitBag.Count);
+            Assert.Contains("TxtArmyCount: 2", game.Run("show"));
         }
     }
 }
