@@ -30,24 +30,10 @@ namespace Game.Tests
         static FightUnit Monster(int id) => new FightUnit(id, 1, 1, CardType.Monster);
         static FightUnit Skill(int id) => new FightUnit(id, 1, 1, CardType.Skill);
 
-        /// <summary>The hero on the chapter's first monster tile, its WndPopMonster's Fight pressed (as BattleTests does).</summary>
-        static MapGridData EnterFromMonsterTile(GameRun game)
-        {
-            var grid = BasePrefData<ChaptersMapData>.Instance.GetCurMapData().Grids.First(g => g.Monster != null && g.Monster.Datas.Count > 0);
-            var run = MapManager.Instance.MapRoleCtrl.Role.StateCtrl.AllStates[StateType.MapRoleStateRun];
-            run.GetType().GetField("lastRouteIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(run, grid.Index);
-            WndUtil.OpenWnd("WndPopMonster", BaseWndSingleton<WndNewMain, WndNewMainMono>.Instance.mono.transform);
-            BaseWndSingleton<WndPopMonster, WndPopMonsterMono>.Instance.SetData(GameControl.Instance.CreateRewardDatas(1, grid.Index),
-                grid.Monster.Datas[0], grid.Index, false, () => GameControl.Instance.BanMapOperating = false);
-            Assert.Equal("", game.Run("click FightBtn"));
-            game.Frames(10);
-            return grid;
-        }
-
         static GameRun RunningBattle(params FightUnit[] cards)
         {
             var game = NewPlayer(cards);
-            EnterFromMonsterTile(game);
+            game.EnterBattleFromMonsterTile();
             string said = game.Run("click btnStartBattle");
             game.Frames(1);
             Assert.Equal("", said);
@@ -167,7 +153,7 @@ namespace Game.Tests
         public void StageMapOpensUnderTheFightWithAFloorPerDay()
         {
             using var game = NewPlayer(Monster(1), Monster(2));
-            EnterFromMonsterTile(game);
+            game.EnterBattleFromMonsterTile();
             game.Frames(20);
             var stage = BaseWndSingleton<WndStage, WndStageMono>.Instance;
             Assert.NotNull(stage.mono);

@@ -28,32 +28,11 @@ namespace Game.Tests
             return game;
         }
 
-        /// <summary>The hero stands on the chapter's first monster tile (the chapter-map walk leaves its route there).</summary>
-        static MapGridData StandOnMonsterTile()
-        {
-            var grid = BasePrefData<ChaptersMapData>.Instance.GetCurMapData().Grids.First(g => g.Monster != null && g.Monster.Datas.Count > 0);
-            var run = MapManager.Instance.MapRoleCtrl.Role.StateCtrl.AllStates[StateType.MapRoleStateRun];
-            run.GetType().GetField("lastRouteIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(run, grid.Index);
-            return grid;
-        }
-
-        /// <summary>The tile's WndPopMonster, as the tile opens it, and its Fight button; then the grid is set.</summary>
-        static MapGridData EnterFromMonsterTile(GameRun game)
-        {
-            var grid = StandOnMonsterTile();
-            WndUtil.OpenWnd("WndPopMonster", BaseWndSingleton<WndNewMain, WndNewMainMono>.Instance.mono.transform);
-            BaseWndSingleton<WndPopMonster, WndPopMonsterMono>.Instance.SetData(GameControl.Instance.CreateRewardDatas(1, grid.Index),
-                grid.Monster.Datas[0], grid.Index, false, () => GameControl.Instance.BanMapOperating = false);
-            Assert.Equal("", game.Run("click FightBtn"));
-            game.Frames(10);
-            return grid;
-        }
-
         [Fact]
         public void MonsterTileFightButtonLoadsTheFightWithTheTeamOnTheGridAndTheTilesMonsters()
         {
             using var game = NewPlayer(1, 2);
-            var grid = EnterFromMonsterTile(game);
+            var grid = game.EnterBattleFromMonsterTile();
             Assert.Equal(new[] { "StartGame", "Main", "Fight", "S1" }, SceneManager.Requests);
             Assert.Equal(BattleState.Ready, Mode.battleState);
             Assert.Equal(grid.Monster.Datas.Count, Side(UnitType.Enemy).Count);
@@ -89,7 +68,7 @@ namespace Game.Tests
         public void GridDragsMoveAndSwapGroupsAndStartIsRefusedWithAnEmptyTeam()
         {
             using var game = NewPlayer(1, 2);
-            EnterFromMonsterTile(game);
+            game.EnterBattleFromMonsterTile();
             int footman = Team.Single(u => u.Id == 1).Pos, archer = Team.Single(u => u.Id == 2).Pos;
             int empty = Enumerable.Range(1, 12).First(p => p != footman && p != archer);
             game.Run($"drag Prefab_CubePlace#{footman} Prefab_CubePlace#{empty}");
@@ -112,7 +91,7 @@ namespace Game.Tests
         public void FightCountsDownUnitsFightAndTheResultPanelOpens()
         {
             using var game = NewPlayer(1, 2);
-            EnterFromMonsterTile(game);
+            game.EnterBattleFromMonsterTile();
             float enemyHp = Side(UnitType.Enemy).Sum(u => u.UnitProperty.curHp);
             game.Run("click btnStartBattle");
             game.Frames(2);
@@ -134,7 +113,7 @@ namespace Game.Tests
         static GameRun RunningBattle()
         {
             var game = NewPlayer(1, 2);
-            EnterFromMonsterTile(game);
+            game.EnterBattleFromMonsterTile();
             game.Run("click btnStartBattle");
             game.Frames(1);
             return game;

@@ -1,6 +1,7 @@
 // Starts the game through the host's own scene registration, on a fresh save, for one test.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,23 @@ namespace Game.Tests
         }
 
         public void Frames(int n) => EngineLoop.Frames(n);
+
+        /// <summary>
+        /// The hero on the chapter's first monster tile (where the chapter-map walk leaves its route), the tile's
+        /// WndPopMonster open as the tile opens it, and its Fight button pressed: the battle loads.
+        /// </summary>
+        public MapGridData EnterBattleFromMonsterTile(int frames = 10)
+        {
+            var grid = BasePrefData<ChaptersMapData>.Instance.GetCurMapData().Grids.First(g => g.Monster != null && g.Monster.Datas.Count > 0);
+            var run = MapManager.Instance.MapRoleCtrl.Role.StateCtrl.AllStates[StateType.MapRoleStateRun];
+            run.GetType().GetField("lastRouteIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(run, grid.Index);
+            WndUtil.OpenWnd("WndPopMonster", BaseWndSingleton<WndNewMain, WndNewMainMono>.Instance.mono.transform);
+            BaseWndSingleton<WndPopMonster, WndPopMonsterMono>.Instance.SetData(GameControl.Instance.CreateRewardDatas(1, grid.Index),
+                grid.Monster.Datas[0], grid.Index, false, () => GameControl.Instance.BanMapOperating = false);
+            Assert.Equal("", Run("click FightBtn"));
+            Frames(frames);
+            return grid;
+        }
 
         public string Run(string command)
         {

@@ -24,14 +24,7 @@ namespace Game.Tests
             GameControl.Instance.GetNewCard(new FightUnit(1, 1, 1, CardType.Monster), null);
             GameControl.Instance.GetNewCard(new FightUnit(2, 1, 1, CardType.Monster), null);
             BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
-            var grid = BasePrefData<ChaptersMapData>.Instance.GetCurMapData().Grids.First(g => g.Monster != null && g.Monster.Datas.Count > 0);
-            var run = MapManager.Instance.MapRoleCtrl.Role.StateCtrl.AllStates[StateType.MapRoleStateRun];
-            run.GetType().GetField("lastRouteIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(run, grid.Index);
-            WndUtil.OpenWnd("WndPopMonster", BaseWndSingleton<WndNewMain, WndNewMainMono>.Instance.mono.transform);
-            BaseWndSingleton<WndPopMonster, WndPopMonsterMono>.Instance.SetData(GameControl.Instance.CreateRewardDatas(1, grid.Index),
-                grid.Monster.Datas[0], grid.Index, false, () => GameControl.Instance.BanMapOperating = false);
-            Assert.Equal("", game.Run("click FightBtn"));
-            game.Frames(30);
+            game.EnterBattleFromMonsterTile(30);
             return game;
         }
 
