@@ -70,7 +70,9 @@ namespace Game.Tests
         {
             using var game = Start();
             PickDeck(game);
-            // Guide 304 runs when the army panel closes; the bonus can be claimed after it.
+            // Guide 304 runs when the army panel closes once the first battle's guide (401) is passed; the bonus can be
+            // claimed after it.
+            BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
             game.Run("click btnArmy");
             game.Frames(30);
             game.Run("click CloseBtn");
