@@ -317,27 +317,15 @@ public static class CommonFunction
     /// </summary>
     public static Transform FindTransformInAllChild(Transform root, string name)
     {
-        if (root == null)
-        {
-            return null;
-        }
-        for (int i = 0; i < root.childCount; i++)
-        {
-            Transform child = root.GetChild(i);
-            if (child.name == name)
-            {
-                return child;
-            }
-            Transform found = FindTransformInAllChild(child, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
+        return FindInAllChild(root, t => t.name == name);
     }
 
     public static Transform FindTransformInAllChildWithTag(Transform root, string tag)
+    {
+        return FindInAllChild(root, t => t.CompareTag(tag));
+    }
+
+    private static Transform FindInAllChild(Transform root, Func<Transform, bool> match)
     {
         if (root == null)
         {
@@ -346,11 +334,11 @@ public static class CommonFunction
         for (int i = 0; i < root.childCount; i++)
         {
             Transform child = root.GetChild(i);
-            if (child.CompareTag(tag))
+            if (match(child))
             {
                 return child;
             }
-            Transform found = FindTransformInAllChildWithTag(child, tag);
+            Transform found = FindInAllChild(child, match);
             if (found != null)
             {
                 return found;
