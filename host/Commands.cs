@@ -1,4 +1,4 @@
-// The host's console: step N, click NAME (a map tile: a mouse press on it), drag FROM TO, key K, show, quit (NAME#k names the k-th object of that name).
+// The host's console: step N, click NAME (a map tile: a mouse press on it), drag FROM TO, key K, show, quit (NAME#k names the k-th object of that name or path end).
 using System;
 using System.IO;
 using UnityEngine;
@@ -56,13 +56,21 @@ namespace Host
         static GameObject Find(string[] words, int i, TextWriter output)
         {
             if (words.Length <= i) { output.WriteLine("name missing"); return null; }
-            // NAME#k: the k-th active object of that name, in the order they were made (e.g. the grid's cells).
+            // NAME#k: the k-th active object of that name, in the order they were made (e.g. the grid's cells); the name
+            // may end a path ("Cemetery(Clone)/image#1").
             int hash = words[i].LastIndexOf('#');
             var go = hash > 0 && int.TryParse(words[i].Substring(hash + 1), out int k)
-                ? System.Linq.Enumerable.ElementAtOrDefault(System.Linq.Enumerable.Where(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == words[i].Substring(0, hash)), k - 1)?.gameObject
+                ? System.Linq.Enumerable.ElementAtOrDefault(System.Linq.Enumerable.Where(UnityEngine.Object.FindObjectsOfType<Transform>(), t => Named(t, words[i].Substring(0, hash))), k - 1)?.gameObject
                 : GameObject.Find(words[i]);
             if (go == null) output.WriteLine("no active object named " + words[i]);
             return go;
+        }
+
+        static bool Named(Transform t, string path)
+        {
+            int slash = path.LastIndexOf('/');
+            if (slash < 0) return t.name == path;
+            return t.name == path.Substring(slash + 1) && t.parent != null && Named(t.parent, path.Substring(0, slash));
         }
     }
 }

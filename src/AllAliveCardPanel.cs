@@ -420,6 +420,11 @@ public class AllAliveCardPanel : MonoBehaviour
         {
             PlayUpgradeFx(item.transform, callback);
         }
+        else
+        {
+            // A card the closed panel does not show is upgraded without the effect.
+            callback();
+        }
     }
 
     public void EndUpgradeFx()

@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NormalEventsGiveCoinsOrABuff()
+        public void NormalEventsGiveCoinsOrABuffAndTheUpgradeEventRaisesAStar()
         {
             using var game = InBattle();
             var events = BaseWndSingleton<WndEvent, WndEventMono>.Instance;
@@ -111,6 +111,14 @@ namespace Game.Tests
             events.Excute((int)LevelEventType.Recruit_FreeTwice, null);
             game.Frames(10);
             Assert.Equal(new[] { LevelEventType.Recruit_FreeTwice }, Fight.Buffs);
+
+            // The upgrade event over the team (the army panel is closed in a battle, so its effect is not shown).
+            events.Excute((int)LevelEventType.Unit_Upgrade, null);
+            var card = FightSceneUI.Ins.WndEventMono.eventDetails.OfType<Ed_UnitOperation>().Single().GetComponentsInChildren<BaseCardItemGlobal>().First();
+            Assert.True(PointerDriver.Click(card.click));
+            Assert.Equal("", game.Run("click BtnOk"));
+            game.Frames(20);
+            Assert.Equal(2, Fight.Units.Single(u => u.UId == card.Unit.UId).Star);
         }
 
         [Fact]
