@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -15,19 +16,6 @@ namespace Game.Tests
         static List<Unit> Side(UnitType type) => RoomDataManager.Ins.GetSameTypeUnitList(type);
         static FightData Fight => BasePrefData<FightData>.Instance;
 
-        /// <summary>A new player's main screen with these cards taken to war, the battle guide 401 passed.</summary>
-        static GameRun NewPlayer(params FightUnit[] cards)
-        {
-            var game = new GameRun();
-            game.Frames(60);
-            Fight.Units.Clear();
-            Fight.UnitBag.Clear();
-            foreach (var card in cards) GameControl.Instance.GetNewCard(card, null);
-            BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
-            return game;
-        }
-
-        static FightUnit Monster(int id) => new FightUnit(id, 1, 1, CardType.Monster);
         static FightUnit Skill(int id) => new FightUnit(id, 1, 1, CardType.Skill);
 
         static GameRun RunningBattle(params FightUnit[] cards)

@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -15,18 +16,7 @@ namespace Game.Tests
         static List<Unit> Side(UnitType type) => RoomDataManager.Ins.GetSameTypeUnitList(type);
         static List<FightUnit> Team => BasePrefData<FightData>.Instance.Units;
 
-        /// <summary>The main screen of a new player who took these cards to war (what SelectGoToWarPanel's start
-        /// hands over) and passed the battle guide 401.</summary>
-        static GameRun NewPlayer(params int[] cards)
-        {
-            var game = new GameRun();
-            game.Frames(60);
-            Team.Clear();
-            BasePrefData<FightData>.Instance.UnitBag.Clear();
-            foreach (int id in cards) GameControl.Instance.GetNewCard(new FightUnit(id, 1, 1, CardType.Monster), null);
-            BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
-            return game;
-        }
+        static GameRun NewPlayer(params int[] monsters) => GameRun.NewPlayer(monsters.Select(Monster).ToArray());
 
         [Fact]
         public void MonsterTileFightButtonLoadsTheFightWithTheTeamOnTheGridAndTheTilesMonsters()

@@ -39,6 +39,21 @@ namespace Game.Tests
 
         public void Frames(int n) => EngineLoop.Frames(n);
 
+        /// <summary>A new player's main screen with these cards taken to war (what SelectGoToWarPanel's start hands
+        /// over), the battle guide 401 passed.</summary>
+        public static GameRun NewPlayer(params FightUnit[] cards)
+        {
+            var game = new GameRun();
+            game.Frames(60);
+            BasePrefData<FightData>.Instance.Units.Clear();
+            BasePrefData<FightData>.Instance.UnitBag.Clear();
+            foreach (var card in cards) GameControl.Instance.GetNewCard(card, null);
+            BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
+            return game;
+        }
+
+        public static FightUnit Monster(int id) => new FightUnit(id, 1, 1, CardType.Monster);
+
         /// <summary>
         /// The hero on the chapter's first monster tile (where the chapter-map walk leaves its route), the tile's
         /// WndPopMonster open as the tile opens it, and its Fight button pressed: the battle loads.

@@ -17,13 +17,7 @@ namespace Game.Tests
         /// (as BattleTests enters it), the stage map open.</summary>
         static GameRun InBattle()
         {
-            var game = new GameRun();
-            game.Frames(60);
-            Fight.Units.Clear();
-            Fight.UnitBag.Clear();
-            GameControl.Instance.GetNewCard(new FightUnit(1, 1, 1, CardType.Monster), null);
-            GameControl.Instance.GetNewCard(new FightUnit(2, 1, 1, CardType.Monster), null);
-            BasePrefData<GuideData>.Instance.PassGuideIds.Add(401);
+            var game = GameRun.NewPlayer(GameRun.Monster(1), GameRun.Monster(2));
             game.EnterBattleFromMonsterTile(30);
             return game;
         }
