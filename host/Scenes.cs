@@ -219,6 +219,8 @@ namespace Host
             ui.recruitPanel = View<RecruitPanel>(canvas, "Fight", "recruitPanel");
             ui.resultPanel = View<ResultPanel>(canvas, "Fight", "resultPanel");
             ui.confirmPanel = View<ConfirmPanel>(canvas, "Fight", "confirmPanel");
+            // The starting-team window opens through its OnOpen only: the scene holds it closed.
+            ui.initialTeam = Inspector.Add<InitialTeam>(Child(ui.gameObject, "initialTeam", false));
             ui.speedSetting = Child<Dropdown>(canvas, "speedSetting");
             ui.unTouchMask = Child(canvas, "unTouchMask", false);
             var mode = Inspector.Add<GameMode_GridBattle>(Root("GameMode_GridBattle"));

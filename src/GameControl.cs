@@ -269,11 +269,7 @@ public class GameControl
     public List<FightUnit> NewRandomEnemyFightUnits(int chapter, Vector2Int posIndex) {
         List<FightUnit> units = new List<FightUnit>();
         MapGridData mapGridData = BasePrefData<ChaptersMapData>.Instance.GetMapData(chapter).Grids.Find(i => i.Index == posIndex);
-        // No monster stands on this point (a battle entered from the main screen): the squad is rolled for its day.
-        if (mapGridData == null || mapGridData.Monster == null || mapGridData.Monster.Datas.Count == 0)
-        {
-            return NewRandomEnemyFightUnits(chapter, posIndex, LevelData.EnemyLevel);
-        }
+
         for (int i = 0; i < mapGridData.Monster.Datas.Count; i++)
         {
             BattleMonsterData battleMonsterData = mapGridData.Monster.Datas[i];

@@ -81,6 +81,7 @@ public class PlayerSkill : BasePrefData<PlayerSkill>
     public void SetUsed(List<int> value)
     {
         Used = value;
+        Save();
     }
 
     protected override void OnLoad()

@@ -18,15 +18,19 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IDropHandler> dropHandler = (h, d) => h.OnDrop((PointerEventData)d);
         public static readonly EventFunction<ISubmitHandler> submitHandler = (h, d) => h.OnSubmit(d);
 
-        // Calls the function on every active and enabled component of type T on the target;
-        // true when there was at least one.
+        // Calls the function on every active and enabled component of type T on the target; a handler that
+        // throws is logged and the next one runs; true when there was at least one.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             if (target == null) return false;
             var handlers = new List<T>();
             foreach (var c in target.GetComponents<Component>())
                 if (c is T h && (!(c is Behaviour b) || b.isActiveAndEnabled)) handlers.Add(h);
-            foreach (var h in handlers) functor(h, eventData);
+            foreach (var h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (System.Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
 

@@ -138,6 +138,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FinalDefeatLeavesThroughNextToMainWithTheRunReset()
+        {
+            using var game = RunningBattle(Monster(1));
+            // The run's revive is used: this defeat is the final one.
+            GameModel.Instance.ReviveCount = 1;
+            foreach (var u in Side(UnitType.Player).ToList()) u.OnDamage((int)u.UnitProperty.maxHp + 1, null);
+            game.Frames(200);
+            Assert.Contains("resultPanel/DefeatPanel/TxtDefeat: Defeat", game.Run("show"));
+            Assert.Equal("", game.Run("click BtnNext"));
+            game.Frames(10);
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.Empty(Fight.Units);
+            Assert.Equal(0, GameModel.Instance.ReviveCount);
+        }
+
+        [Fact]
         public void StageMapOpensUnderTheFightWithAFloorPerDay()
         {
             using var game = NewPlayer(Monster(1), Monster(2));

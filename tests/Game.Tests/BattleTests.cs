@@ -1,4 +1,4 @@
-// Battle through the host's scenes: entering (monster tile, main screen's button), the grid drags, the fight to
+// Battle through the host's scenes: entering from a monster tile, the grid drags, the fight to
 // its result; then the rules the fight rests on (damage and death, a buff, the merge, the countdown, the end check).
 using System.Collections.Generic;
 using System.Linq;
@@ -30,28 +30,6 @@ namespace Game.Tests
             Assert.True(FightSceneUI.Ins.recruitPanel.PreBattlePanel.gameObject.activeInHierarchy);
             Assert.False(LoadingCanvas.Instance.Panel.activeSelf);
             Assert.Contains("FightCanvas/console/txtLevel: 1-" + BasePrefData<FightData>.Instance.Day, game.Run("show"));
-        }
-
-        [Fact]
-        public void MainScreenBattleButtonCostsFiveEnergyAndIsRefusedWithout()
-        {
-            using var game = NewPlayer(1);
-            var player = BasePrefData<PlayerData>.Instance;
-            player.HandGuideLevel = 5;
-            player.Energy = 4;
-            game.Run("click btnBattle");
-            game.Frames(2);
-            Assert.Equal(4, player.Energy);
-            Assert.DoesNotContain("Fight", SceneManager.Requests);
-            Assert.False(LoadingCanvas.Instance.Panel.activeSelf);
-
-            player.Energy = 12;
-            game.Run("click btnBattle");
-            game.Frames(10);
-            Assert.Equal(7, player.Energy);
-            Assert.Equal(new[] { "StartGame", "Main", "Fight", "S1" }, SceneManager.Requests);
-            Assert.Equal(BattleState.Ready, Mode.battleState);
-            Assert.NotEmpty(Side(UnitType.Enemy));
         }
 
         [Fact]

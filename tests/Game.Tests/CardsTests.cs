@@ -109,7 +109,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillTabSortsUsesIntoASlotAndUpgradesThroughTheDetail()
+        public void SkillTabSortsUsesIntoASlotThatIsSavedAndUpgradesThroughTheDetail()
         {
             using var game = Open(3);
             BasePrefData<PlayerSkill>.Instance.Used = new System.Collections.Generic.List<int>();
@@ -130,6 +130,11 @@ namespace Game.Tests
             Assert.False(mono.skillSelected.gameObject.activeSelf);
             Assert.DoesNotContain(10003, mono.skillsGrid_Active.GetComponentsInChildren<WndItemSkill>().Select(i => i.Data.ID));
 
+            // The slots are saved: the next start shows them as they were left.
+            game.Restart();
+            OpenPage(game, 3);
+            Assert.Equal(new[] { 0, 10003, 0 }, BasePrefData<PlayerSkill>.Instance.Used);
+            Assert.DoesNotContain(10003, MgrMainUI.Ins.wndSkillMono.skillsGrid_Active.GetComponentsInChildren<WndItemSkill>().Select(i => i.Data.ID));
             Click(game, SkillPage + "skillsGrid_Current/Slot2");
             Assert.True(WndSkillDetail.Instance.IsShow);
             Assert.Equal(10003, WndSkillDetail.Instance.Data.ID);

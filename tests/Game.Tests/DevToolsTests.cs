@@ -201,12 +201,11 @@ namespace Game.Tests
 
         const string Picker = "FightCanvas/recruitPanel/PreBattlePanel/WndFightTest(Clone)/SelectCardPanel/Content/BaseCardItemGlobal(Clone)(Clone)/click";
 
-        /// <summary>From Main into the battle's deployment (the hub's battle button), as a player would.</summary>
+        /// <summary>From Main into the battle's deployment (a monster tile's Fight button), as a player would.</summary>
         static GameRun Battle(Action<GameConfig> set)
         {
             var game = Start(set, 60);
-            game.Run("click btnBattle");
-            game.Frames(60);
+            game.EnterBattleFromMonsterTile(60);
             Assert.NotNull(GameMode_Base.Ins);
             return game;
         }

@@ -13,7 +13,16 @@ namespace Game.Tests
     {
         readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
 
-        public GameRun()
+        public GameRun() => Start();
+
+        /// <summary>Quits and starts the game again on the same save, as a new process would.</summary>
+        public void Restart()
+        {
+            Start();
+            Frames(60);
+        }
+
+        void Start()
         {
             EngineLoop.Reset();
             PlayerPrefs.UseFile(save);

@@ -24,22 +24,31 @@ namespace Game.Tests
             return game;
         }
 
-        /// <summary>Quits and starts the game again on the same save file.</summary>
-        static void Restart(GameRun game)
-        {
-            string save = PlayerPrefs.FilePath;
-            EngineLoop.Reset();
-            ForgetSavedData();
-            PlayerPrefs.UseFile(save);
-            Host.Program.Start();
-            game.Frames(60);
-        }
-
         /// <summary>The text of the bubble while it is on screen (it slides out of view when closed).</summary>
         static string BubbleText()
         {
             var talk = GuideManager.Instance.PaoPaoTalk;
             return talk.gameObject.activeInHierarchy && talk.Mask.gameObject.activeInHierarchy ? talk.TxtContent.text : null;
+        }
+
+        /// <summary>Guide 101 on the starting deck: its bubble, then the card under the finger.</summary>
+        static void PassDeckGuide(GameRun game)
+        {
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            game.Run("click GuideFinger(Clone)");
+            game.Frames(30);
+        }
+
+        /// <summary>The hero walks to a free tile ahead.</summary>
+        static void WalkAhead(GameRun game)
+        {
+            var role = BasePrefData<MapRoleData>.Instance.RolePos;
+            var tile = MapManager.Instance.Items.Find(i => i.MapGridData.Base.Active && i.GetIndex().y == role.y + 1 && i.MapGridData.Base.BType != MapElemBaseType.Sea
+                && i.MapGridData.GetData(MapElemType.MapElemEventData) == null && i.MapGridData.GetData(MapElemType.MapElemObstacleData) == null);
+            game.Run("click " + tile.name);
+            game.Frames(300);
+            Assert.Equal(tile.GetIndex(), BasePrefData<MapRoleData>.Instance.RolePos);
         }
 
         static int[] Passed() => BasePrefData<GuideData>.Instance.PassGuideIds.ToArray();
@@ -68,12 +77,7 @@ namespace Game.Tests
             Assert.Equal("Tap a tile ahead to walk.", BubbleText());
             game.Run("click " + Bubble);
             game.Frames(30);
-            var role = BasePrefData<MapRoleData>.Instance.RolePos;
-            var tile = MapManager.Instance.Items.Find(i => i.MapGridData.Base.Active && i.GetIndex().y == role.y + 1 && i.MapGridData.Base.BType != MapElemBaseType.Sea
-                && i.MapGridData.GetData(MapElemType.MapElemEventData) == null && i.MapGridData.GetData(MapElemType.MapElemObstacleData) == null);
-            game.Run("click " + tile.name);
-            game.Frames(300);
-            Assert.Equal(tile.GetIndex(), BasePrefData<MapRoleData>.Instance.RolePos);
+            WalkAhead(game);
             Assert.Equal("Each step costs 1 energy.", BubbleText());
             game.Run("click " + Bubble);
             game.Frames(30);
@@ -82,7 +86,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 101, 301, 302 }, Passed());
 
             // The next start: none of those again; the main screen's guide 102 leads to the cards page (flag 103/1).
-            Restart(game);
+            game.Restart();
             Assert.Equal("The buttons below switch pages.", BubbleText());
             game.Run("click " + Bubble);
             game.Frames(30);
@@ -98,23 +102,41 @@ namespace Game.Tests
             Assert.False(GuideManager.Instance.IsGuiding());
             Assert.Equal(new[] { 101, 301, 302, 102 }, Passed());
 
-            Restart(game);
+            game.Restart();
             Assert.False(GuideManager.Instance.IsGuiding());
             Assert.Null(BubbleText());
+        }
+
+        [Fact]
+        public void QuittingDuringTheWalkGuideStillLeavesTheNextGuides()
+        {
+            using var game = NewPlayer();
+            PassDeckGuide(game);
+            game.Run("click UseBtn");
+            game.Run("click BtnStart");
+            game.Frames(200);
+            Assert.Equal("Tap a tile ahead to walk.", BubbleText());
+
+            // Quit with 301 up: the deck panel that asks for it does not come back, and the next guides go on.
+            game.Restart();
+            Assert.Null(BubbleText());
+            WalkAhead(game);
+            Assert.Equal("Each step costs 1 energy.", BubbleText());
+            game.Run("click " + Bubble);
+            game.Frames(30);
+            game.Restart();
+            Assert.Equal("The buttons below switch pages.", BubbleText());
         }
 
         [Fact]
         public void PassedGuideIsNotShownAgain()
         {
             using var game = NewPlayer();
-            game.Run("click " + Bubble);
-            game.Frames(30);
-            game.Run("click GuideFinger(Clone)");
-            game.Frames(30);
+            PassDeckGuide(game);
             Assert.Contains(101, Passed());
 
             // The deck was not confirmed: the starting-deck panel opens again and asks for 101, which stays passed.
-            Restart(game);
+            game.Restart();
             Assert.True(MgrMainUI.Ins.SelectGoToWarPanel.gameObject.activeInHierarchy);
             Assert.False(GuideManager.Instance.IsGuiding());
             Assert.Null(BubbleText());
@@ -123,7 +145,7 @@ namespace Game.Tests
             Assert.False(GuideManager.Instance.IsGuiding());
 
             // A guide whose PassCondition is not passed waits; with the switch off every guide counts as passed.
-            GuideManager.Instance.TriggerLargeGuide(302);
+            GuideManager.Instance.TriggerLargeGuide(102);
             game.Frames(30);
             Assert.False(GuideManager.Instance.IsGuiding());
             GameConfig.Instance.引导开关 = false;

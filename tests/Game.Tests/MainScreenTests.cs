@@ -60,9 +60,9 @@ namespace Game.Tests
             game.Run("click btnSetting");
             game.Run("click objToggleChinese");
             Assert.Equal("Chinese", GameSettings.SystemLanguage);
-            Assert.Contains("txtBattleName_Language: 开始战斗", game.Run("show"));
+            Assert.Contains("PageButton(Clone)/txtTitle: 地图", game.Run("show"));
             game.Run("click objToggleEnglish");
-            Assert.Contains("txtBattleName_Language: Start battle", game.Run("show"));
+            Assert.Contains("PageButton(Clone)/txtTitle: Map", game.Run("show"));
         }
 
         [Fact]

@@ -124,7 +124,8 @@ namespace Game.Tests
                 BasePrefData<MapRoleData>.Instance.FirstRandomCard = false;
                 Walk(game, tile);
                 Player.Diamond = 0;
-                Click(game, "BtnRefresh");
+                // The hint closes after a second of the wall clock: read at once.
+                Assert.Equal("", game.Run("click BtnRefresh"));
                 Assert.Contains("Not enough diamonds (you have 0)", game.Run("show"));
                 Player.Diamond = 15;
                 Click(game, "BtnRefresh");
@@ -158,7 +159,8 @@ namespace Game.Tests
             Click(game, "Mask");
             int events = GameEventManager.Instance.Items.Count;
             Player.Diamond = 0;
-            Click(game, "BtnGet");
+            // The hint closes after a second of the wall clock: read at once.
+            Assert.Equal("", game.Run("click BtnGet"));
             Assert.Contains("Not enough diamonds (you have 0)", game.Run("show"));
             Assert.Equal(events, GameEventManager.Instance.Items.Count);
             Player.Diamond = 40;
