@@ -77,6 +77,21 @@ namespace Game.Tests
             Assert.True(show.Contains("resultPanel/VictoryPanel/TxtVictory: Victory") || show.Contains("resultPanel/DefeatPanel/TxtDefeat: Defeat"));
         }
 
+        [Fact]
+        public void MeleeUnitsHurtEachOther()
+        {
+            using var game = NewPlayer(1);
+            // The tile's monsters made one Skeleton: a Footman (skill 1022) against a Skeleton (1022), both melee.
+            BasePrefData<ChaptersMapData>.Instance.GetCurMapData().Grids.First(g => g.Monster != null && g.Monster.Datas.Count > 0)
+                .Monster.Datas = new List<BattleMonsterData> { new BattleMonsterData { Id = 101, Star = 1, Lv = 1 } };
+            game.EnterBattleFromMonsterTile();
+            Unit footman = Side(UnitType.Player).Single(), skeleton = Side(UnitType.Enemy).Single();
+            game.Run("click btnStartBattle");
+            game.Frames(150);
+            Assert.True(footman.UnitProperty.curHp < footman.UnitProperty.maxHp);
+            Assert.True(skeleton.UnitProperty.curHp < skeleton.UnitProperty.maxHp);
+        }
+
         /// <summary>A battle entered and started, for the rules below.</summary>
         static GameRun RunningBattle()
         {
