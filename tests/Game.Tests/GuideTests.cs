@@ -1,5 +1,4 @@
 // Config-driven guides (GuideManager, GuideConfig.json): a new player's guides shown, clicked through and saved.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,16 +8,8 @@ namespace Game.Tests
     {
         const string Bubble = "GuideCanvas/PaoPaoTalk/Mask";
 
-        /// <summary>The saved-data singletons outlive a save file in this process: each start reads its own save.</summary>
-        static void ForgetSavedData()
-        {
-            foreach (var t in typeof(PlayerData).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(BasePrefData<>)))
-                t.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        }
-
         static GameRun NewPlayer()
         {
-            ForgetSavedData();
             var game = new GameRun();
             game.Frames(60);
             return game;
