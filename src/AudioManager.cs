@@ -100,7 +100,7 @@ public class AudioManager : MonoBehaviour
                            musicAudioSource.clip = GetAudioClip(name);
                            musicAudioSource.clip.LoadAudioData();
                            musicAudioSource.loop = loop;
-                           musicAudioSource.volume = musicVolume;
+                           musicAudioSource.volume = wateFadeIn ? 0f : musicVolume;
                            musicAudioSource.Play();
 
                            var time = (wateFadeIn ? 0.5f : 0f);
