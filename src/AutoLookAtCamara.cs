@@ -15,22 +15,22 @@ public class AutoLookAtCamara : MonoBehaviour {
 		switch(lookAxis)
 		{
 		case LookAtAxis.X:
-			transform.LookAt(Camera.main.transform.right);
+			transform.LookAt(transform.position + Camera.main.transform.right);
 			break;
 		case LookAtAxis.Y:
-			transform.LookAt(Camera.main.transform.up);
+			transform.LookAt(transform.position + Camera.main.transform.up);
 			break;
 		case LookAtAxis.Z:
-			transform.LookAt(-Camera.main.transform.forward);
+			transform.LookAt(transform.position - Camera.main.transform.forward);
 			break;
 		case LookAtAxis.X_against:
-			transform.LookAt(-Camera.main.transform.right);
+			transform.LookAt(transform.position - Camera.main.transform.right);
 			break;
 		case LookAtAxis.Y_against:
-			transform.LookAt(-Camera.main.transform.up);
+			transform.LookAt(transform.position - Camera.main.transform.up);
 			break;
 		case LookAtAxis.Z_against:
-			transform.LookAt(Camera.main.transform.forward);
+			transform.LookAt(transform.position + Camera.main.transform.forward);
 			break;
 		}
 	}
