@@ -140,9 +140,9 @@ public class BaseCardItemUI : BaseEasyCardItem
     /// <returns></returns>
     public virtual bool CanUpgrade()
     {
-        // Requires an owned card (level above 0) and strictly more fragments than the cost.
-        // CheckUpgrade instead accepts an exactly equal count.
-        if (curReallyLv > 0 && cost > 0 && info.Num > cost && CheckGoldCost())
+        // Requires an owned card (level above 0) and at least as many fragments as the cost.
+        // CheckUpgrade likewise accepts an exactly equal count.
+        if (curReallyLv > 0 && cost > 0 && info.Num >= cost && CheckGoldCost())
         {
             return true;
         }
