@@ -85,7 +85,7 @@ public abstract class BaseRefDataSingleton<T1, T2> : RefBase
     protected virtual void Load(string dt)
     {
         T2[] jsonArray = JsonHelper.getJsonArray<T2>(dt, true);
-        this.refList = new List<T2>(jsonArray);
+        this.refList = jsonArray != null ? new List<T2>(jsonArray) : new List<T2>();
         // OnLoaded runs only once a parsed array is in refList.
         if (jsonArray != null)
         {
