@@ -51,6 +51,7 @@ public class BottomExtPanel : MonoBehaviour
     /// </summary>
     public void OnOpen()
     {
+        bool wasOpen = addListener;
         if (addListener == false)
         {
             Messenger.AddListener("ON_OPEN_WNDCEMETERY", OnOpenWndCemetery);
@@ -63,7 +64,10 @@ public class BottomExtPanel : MonoBehaviour
         GameControl.Instance.BanMapOperating = true;
         if (MapManager.Instance != null && MapManager.Instance.MapRoleCtrl != null && MapManager.Instance.MapRoleCtrl.Role != null)
         {
-            RoleIsPause = MapManager.Instance.MapRoleCtrl.Role.IsPause;
+            if (!wasOpen)
+            {
+                RoleIsPause = MapManager.Instance.MapRoleCtrl.Role.IsPause;
+            }
             MapManager.Instance.MapRoleCtrl.Role.PauseGoTo();
         }
         gameObject.SetActive(true);
