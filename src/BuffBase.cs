@@ -5,6 +5,7 @@ public abstract class BuffBase
     protected Unit belongUnit;
     public BuffData buffData;
     protected float buffTimeCounter;
+    private bool isStarted;
     //是否已结束
     public bool IsEnd { get; protected set; }
 
@@ -20,15 +21,18 @@ public abstract class BuffBase
     }
 
     /// <summary>
-    /// BuffStart runs on the first update, while the counter is still 0. A buffTime of -1 makes the
+    /// BuffStart runs once, on the first update. A buffTime of -1 makes the
     /// buff run until BuffEnd is called from outside.
     /// </summary>
     public void BuffUpdate()
     {
         if (IsEnd)
             return;
-        if (buffTimeCounter == 0)
+        if (!isStarted)
+        {
+            isStarted = true;
             BuffStart();
+        }
         buffTimeCounter += Time.deltaTime;
         // Expiry is checked after the increment, so BuffAction never runs on a frame where time
         // has run out.
