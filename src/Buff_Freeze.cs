@@ -31,9 +31,12 @@ public class Buff_Freeze : BuffBase
         base.BuffEnd();
         belongUnit.UnitState[2]--;
         if(belongUnit.UnitState[2]<=0)
+        {
             belongUnit.RefreshUnitSpeed();
-        // The agent is re-enabled even if another freeze is still active.
-        belongUnit.agent.enabled = true;
+            // The agent is re-enabled only once the last freeze ends, and no silence holds it.
+            if (belongUnit.UnitState[4] <= 0)
+                belongUnit.agent.enabled = true;
+        }
         belongUnit.RefreshMaterial(belongUnit.UnitType);
     }
 }
