@@ -30,9 +30,14 @@ public class Buff_Numbness : BuffBase
     {
         base.BuffEnd();
         belongUnit.UnitState[4]--;
+        if (belongUnit.UnitState[4] > 0)
+        {
+            return;
+        }
         belongUnit.SetBool("Move", isMoving);
         belongUnit.AISystem.EnableAI();
-        // Re-enabled unconditionally, even if another silence or a freeze is still active.
-        belongUnit.agent.enabled = true;
+        // Re-enabled only when no other effect still holds this state.
+        if (belongUnit.UnitState[2] <= 0)
+            belongUnit.agent.enabled = true;
     }
 }
