@@ -23,8 +23,7 @@ public class BuffManager : BaseSingleton<BuffManager>
             {
                 case BuffType.Push: //  推动 持续时间，移动距离
                     bd.buffTime = float.Parse(strs[1]);
-                    // Push distance is applied on every frame, so the total displacement depends
-                    // on the frame rate.
+                    // buffMainValue is the push speed in units per second.
                     bd.buffMainValue = float.Parse(strs[2]);
                     break;
                 case BuffType.Recover: //持续治疗 持续时间，间隔时间，治疗类型（0是百分比，1是固定值），治疗数值

@@ -26,9 +26,9 @@ public class Buff_Push : BuffBase
 
     public override void BuffAction()
     {
-        // Moves by buffMainValue every frame without deltaTime, and does not use the navmesh
+        // Moves by buffMainValue per second, scaled by deltaTime, and does not use the navmesh
         // agent.
-        belongUnit.transform.position += dir * buffData.buffMainValue;
+        belongUnit.transform.position += dir * buffData.buffMainValue * Time.deltaTime;
     }
 
     public override void BuffEnd()
