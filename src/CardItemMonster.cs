@@ -122,14 +122,14 @@ public class CardItemMonster : BaseCardItem
                 if (skillConfig.ID < 2000 && skillConfig.ID > 1000)
                 {
                     txtValue_Damage.text = CommonFunction.GetPropertyValue(skillConfig.Damage, info.Lv).ToString();
+                    if (!txtValue_Damage.transform.parent.gameObject.activeSelf) tempInt++;
                     txtValue_Damage.transform.parent.SetVisible(true);
-                    tempInt++;
                 }
                 else
                 {
                     txtValue_Skill.text = CommonFunction.GetPropertyValue(skillConfig.Damage, info.Lv).ToString();
+                    if (!txtValue_Skill.transform.parent.gameObject.activeSelf) tempInt++;
                     txtValue_Skill.transform.parent.SetVisible(true);
-                    tempInt++;
                 }
             }
         }
