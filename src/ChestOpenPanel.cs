@@ -84,11 +84,13 @@ public class ChestOpenPanel : MonoBehaviour
         SaveData();
     }
     /// <summary>
-    /// This overload leaves the camera, oldCameraEnable and completeCallback untouched, so on
-    /// completion it restores a stale camera state and runs an earlier callback.
+    /// This overload stops the map camera like the other one and runs no completion callback.
     /// </summary>
     public void Open(List<ChestPopValue> chestPopValue,string rewardPrefabPath,string mark)
     {
+        oldCameraEnable = MapManager.Instance.Camera.enabled;
+        MapManager.Instance.Camera.enabled = false;
+        this.completeCallback = null;
         this.mark = mark;
         chestPrefabPath = rewardPrefabPath;
         costDiamond = 0;
