@@ -190,6 +190,8 @@ public class ChestPopPanel : MonoBehaviour
         // QualityCount holds entries split by '|', each entry a quality and a count; "3_2|4_1"
         // gives two quality-3 cards and one quality-4 card, so the total is 3.
         var qualitys = data.QualityCount.Split('|');
+        ContainCard1.SetActive(false);
+        ContainCard2.SetActive(false);
         foreach (var quality in qualitys)
         {
             var quailtyCount = ValueParseTool.ToIntList(quality, '_');
@@ -197,11 +199,13 @@ public class ChestPopPanel : MonoBehaviour
             // get no slot of their own.
             if (quailtyCount[0] == 3)
             {
+                ContainCard1.SetActive(true);
                 TxtCardNum1.text = quailtyCount[1].ToString();
                 TxtCardNumDesc1.text = string.Format(BaseRefDataSingleton<RefLanguageList, LanguageData>.Instance.Get(40024), CommonFunction.GetQualityStr(quailtyCount[0]));
             }
             else if (quailtyCount[0] == 4)
             {
+                ContainCard2.SetActive(true);
                 TxtCardNum2.text = quailtyCount[1].ToString();
                 TxtCardNumDesc2.text = string.Format(BaseRefDataSingleton<RefLanguageList, LanguageData>.Instance.Get(40024), CommonFunction.GetQualityStr(quailtyCount[0]));
             }
