@@ -218,7 +218,8 @@ namespace Host
             ui.console = View<CombatConsole>(canvas, "Fight", "console");
             ui.recruitPanel = View<RecruitPanel>(canvas, "Fight", "recruitPanel");
             ui.resultPanel = View<ResultPanel>(canvas, "Fight", "resultPanel");
-            ui.confirmPanel = View<ConfirmPanel>(canvas, "Fight", "confirmPanel");
+            // The dialog opens through its Show only: the scene holds it closed.
+            ui.confirmPanel = Inspector.Add<ConfirmPanel>(Child(canvas, "confirmPanel", false));
             // The starting-team window opens through its OnOpen only: the scene holds it closed.
             ui.initialTeam = Inspector.Add<InitialTeam>(Child(ui.gameObject, "initialTeam", false));
             ui.speedSetting = Child<Dropdown>(canvas, "speedSetting");

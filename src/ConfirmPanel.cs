@@ -29,7 +29,10 @@ public class ConfirmPanel : MonoBehaviour
     {
         if (active)
         {
-            timescale = Time.timeScale;
+            if (!gameObject.activeSelf)
+            {
+                timescale = Time.timeScale;
+            }
             // The game pauses while the dialog is shown.
             Time.timeScale = 0;
         }
