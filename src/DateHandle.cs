@@ -21,9 +21,8 @@ public static class DateHandle
 	public static int GetIntTimeStamp1970 ()
 	{
 		InitTimeStamp1970 ();
-		// Convert.ToInt32 throws OverflowException here, because the tick count since 1970 far
-		// exceeds int.MaxValue. It also uses local time, unlike the UtcNow-based methods.
-		return Convert.ToInt32 (DateTime.Now.Ticks - TimeStamp1970);
+		// Seconds since 1970 in UTC, because the tick count since 1970 far exceeds int.MaxValue.
+		return Convert.ToInt32 (Ticks2Second (DateTime.UtcNow.Ticks - TimeStamp1970));
 	}
 
 	public static long GetLongTimeStamp1970 ()
