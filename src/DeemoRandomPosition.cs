@@ -24,6 +24,6 @@ public class DeemoRandomPosition : MonoBehaviour
             Time.deltaTime * Mathf.Sin(Time.time + rangeX) * x,
             Time.deltaTime * Mathf.Sin(Time.time + rangeY) * y,
             Time.deltaTime * Mathf.Sin(Time.time + rangeZ) * z);
-        transform.position += addPos * Time.deltaTime;
+        transform.position += addPos;
     }
 }
