@@ -114,7 +114,7 @@ public class EnergyControl
 						// Adds one point per tick, so time spent away is made up one point at a
 						// time.
 						AddEnergy(1);
-						LastRecordTime = DateTime.Now;
+						LastRecordTime = PlayerData.Instance.Energy < MaxEnergy ? lastRecordTime.AddSeconds(GetOneEnergyTime) : DateTime.Now;
 						Trigger();
 						Messenger.Broadcast("RefreshCurrency");
 				}
