@@ -79,7 +79,7 @@ public class EventItem : MonoBehaviour
 				}
 				else
 				{
-						txtDesc.DOFade(0, 0);
+						txtDesc.alpha = 0;
 						imgEvent.SetLocalPosition(Vector3.up*25);
 						btnEnter.transform.SetLocalScale(Vector3.zero);
 				}

@@ -29,6 +29,7 @@ namespace TMPro
         public TextAlignmentOptions alignment = TextAlignmentOptions.TopLeft;
 
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; SetVerticesDirty(); } }
+        public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
