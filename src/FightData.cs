@@ -112,7 +112,8 @@ public class FightData : BasePrefData<FightData>
     {
         unit = TryCombineUnit(unit);
 
-        addBagList(unit, "1");
+        if (!UnitBag.Contains(unit))
+            addBagList(unit, "1");
 
         if (callback != null)
         {
@@ -138,13 +139,16 @@ public class FightData : BasePrefData<FightData>
         // shift; out-of-range indexes fall back to the front.
         int index = UnitBag.FindIndex((i) => { return i.UId == uid; });
         unit = TryCombineUnit(unit);
-        if (index < 0 || index >= UnitBag.Count)
+        if (!UnitBag.Contains(unit))
         {
-            addBagList(unit, "2");
-        }
-        else
-        {
-            UnitBag.Insert(index, unit);
+            if (index < 0 || index >= UnitBag.Count)
+            {
+                addBagList(unit, "2");
+            }
+            else
+            {
+                UnitBag.Insert(index, unit);
+            }
         }
         if (callback != null)
             callback(unit);
@@ -160,7 +164,8 @@ public class FightData : BasePrefData<FightData>
         // The unit has already left the bag, so it is not counted as its own merge material.
         unit = TryCombineUnit(unit);
 
-        GameControl.Instance.AddToTeam(unit, pos);
+        if (!Units.Contains(unit))
+            GameControl.Instance.AddToTeam(unit, pos);
         if (callback != null)
             callback(unit);
     }
