@@ -86,6 +86,6 @@ public class FloatingBlood:MonoBehaviour
     {
         // The start point is a random offset within ±20 on both axes around the anchor.
         randomStartPos = new Vector3(UnityEngine.Random.Range(-20f, 20f), UnityEngine.Random.Range(-20f, 20f), 0);
-        randomEndPos = randomStartPos + new Vector3(randomStartPos.x + UnityEngine.Random.Range(-10f, 10f), randomStartPos.y + 100f + UnityEngine.Random.Range(-10f, 10f), 0);
+        randomEndPos = randomStartPos + new Vector3(UnityEngine.Random.Range(-10f, 10f), 100f + UnityEngine.Random.Range(-10f, 10f), 0);
     }
 }
