@@ -69,8 +69,8 @@ public class FlockEntity : MonoBehaviour
     }
     void ApplyFlockRules()
     {
-        Vector3 vcenter = followPos;
-        Vector3 vavoid = followPos;
+        Vector3 vcenter = Vector3.zero;
+        Vector3 vavoid = Vector3.zero;
         float gSpeed = 0.1f;
 
         int groupSize = 0;
