@@ -53,10 +53,11 @@ public class GameConfig : MonoBehaviour
 
     private void Awake()
     {
-        // Only the first copy persists; later copies destroy themselves. This Awake never assigns
-        // instance, so the getter sets it.
-        if (instance == null)
+        // Only the first copy persists; later copies destroy themselves. This Awake assigns
+        // instance, and the getter sets it if it is read first.
+        if (instance == null || instance == this)
         {
+            instance = this;
             DontDestroyOnLoad(gameObject);
             BaseQuality.Instance.Init();
         }
