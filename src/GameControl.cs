@@ -1588,10 +1588,14 @@ public class GameControl
         List<MapElemBaseMono> path = MapManager.Instance.MapRouteCtrl.searchRoute(MapManager.Instance.Items.Find(i =>
                  i.GetIndex() == MapManager.Instance.MapRoleCtrl.Role.RolePos).GetItem(MapElemType.MapElemBaseData)
                      as MapElemBaseMono, mono);
-        // If no path is found, this returns before the passable flag is put back.
+        // If no path is found, the passable flag is put back before returning.
         if (path == null || path.Count == 0)
         {
             UnityEngine.Debug.LogWarning("没有路线可以行走");
+            if (penultimate)
+            {
+                mono.setCanPass(canPass);
+            }
             return new List<Vector3>();
         }
         if (penultimate)
