@@ -42,6 +42,6 @@ public class GameEventAddGold : BaseGameEvent
 
     public override string GetTip()
     {
-        return $"<color=#[00ff00]> +{rate}%";
+        return $"<color=#00ff00> +{rate}%</color>";
     }
 }
