@@ -65,8 +65,8 @@ public class GameEventManager
     //复活后重新刷新游戏事件效果
     public void Refresh()
     {
-        // Rebuilds only from saved ids; ids removed by ClearByGroup are not removed from the saved
-        // list, so they come back here.
+        // Rebuilds only from saved ids; ClearByGroup also removes its ids from the saved
+        // list, so they do not come back here.
         Items.Clear();
         for (int j = 0; j < BasePrefData<FightData>.Instance.GameEventList.Count; j++)
         {
@@ -91,8 +91,10 @@ public class GameEventManager
             if (Items.Contains(tempItems[i]))
             {
                 Items.Remove(tempItems[i]);
+                BasePrefData<FightData>.Instance.GameEventList.Remove(tempItems[i].Data.ID);
             }
         }
+        BasePrefData<FightData>.Instance.Save();
     }
 
     //退出战斗
