@@ -924,8 +924,8 @@ public class GameMode_GridBattle : GameMode_Base
                 {
                     sp.GroupBase.groups[i].UnitDestroy();
                 }
-                // Only the component is destroyed here, so its GameObject stays in the scene.
-                Destroy(sp.GroupBase);
+                // The whole group GameObject is destroyed here, not only the component.
+                Destroy(sp.GroupBase.gameObject);
             }
             if (unit != null)
             {
@@ -954,6 +954,7 @@ public class GameMode_GridBattle : GameMode_Base
                     go.transform.localScale = Vector3.one;
                     UnitGroup_Grid tp = go.AddComponent<UnitGroup_Grid>();
                     tp.Create(sp, unit);
+                    groups.Add(tp);
                 });
             }
         }
@@ -977,7 +978,7 @@ public class GameMode_GridBattle : GameMode_Base
                     {
                         pl.GroupBase.groups[i].UnitDestroy();
                     }
-                    Destroy(pl.GroupBase);
+                    Destroy(pl.GroupBase.gameObject);
                 }
             }
         }
@@ -1043,7 +1044,7 @@ public class GameMode_GridBattle : GameMode_Base
         // The bag uses one hidden cube place that is reused for every bag group. A negative
         // groupID is how MouseUp recognises a bag drag.
         currentPlace.groupID = -unit.UId;
-        CreateUnitGroup(currentPlace, unit);
+        groups.Add(CreateUnitGroup(currentPlace, unit) as UnitGroup_Grid);
         if (currentPlace.GroupBase != null)
         {
             // The new group is selected straight away, so it follows the mouse until the next
@@ -1055,6 +1056,7 @@ public class GameMode_GridBattle : GameMode_Base
     SinglePlace currentPlace;
     public void ChangeGroupStar(int groupId, int star)
     {
+        groups.RemoveAll(g => g == null);
         for (int i = 0; i < groups.Count; i++)
         {
             // Every group with this id is updated, including its star display.
