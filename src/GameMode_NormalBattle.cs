@@ -133,7 +133,7 @@ public class GameMode_NormalBattle : GameMode_Base
                     }
                 }
             }
-            else if (Input.GetMouseButton(0) && FightSceneUI.Ins.Enable)
+            else if (Input.GetMouseButton(0) && FightSceneUI.Ins.Enable && position != Vector3.zero)
             {
                 eraseUnit(position);
             }
@@ -195,6 +195,11 @@ public class GameMode_NormalBattle : GameMode_Base
         }
         else
         {
+            if (currentDemoCharacter)
+            {
+                Destroy(currentDemoCharacter);
+                currentDemoCharacter = null;
+            }
             RefreshUsingDemo();
             FightSceneUI.Ins.eraseButton.GetComponent<Image>().color = eraseStartColor;
         }
@@ -276,24 +281,36 @@ public class GameMode_NormalBattle : GameMode_Base
             if (EventSystem.current.IsPointerOverGameObject()) {
                 return;
             }
-            // Every placed unit in the hit unit's group is destroyed, and i-- keeps the index
-            // right after each RemoveAt.
-            for (int i = 0; i < placedUnits.Count; i++)
-            {
-                Unit currUnit = placedUnits[i];
-                if (currUnit.GroupID == tempUnit.GroupID)
-                {
-                    currUnit.UnitDestroy(true);
-                    placedUnits.RemoveAt(i);
-                    i--;
-                }
-            }
-            GlobalRunningDataManager.Ins.RemoveUnitRecord(tempUnit.GroupID);
-            // An erased group comes back as a fresh one-star card with a new card ID, whatever
-            // star it was placed at. Its cost is taken from coins again.
-            SetUsingButton(tempUnit.MonsterData.ID, 1, 0, true);
-            CheckButtonUpdate();
+            eraseGroup(tempUnit);
         }
+    }
+
+    private void eraseGroup(Unit tempUnit)
+    {
+        int starNum = 1;
+        UnitGroupRecord groupRecord;
+        if (GlobalRunningDataManager.Ins.unitGroupRecords.TryGetValue(tempUnit.GroupID, out groupRecord))
+        {
+            starNum = groupRecord.starNum;
+        }
+        // Every placed unit in the hit unit's group is destroyed, and i-- keeps the index
+        // right after each RemoveAt.
+        for (int i = 0; i < placedUnits.Count; i++)
+        {
+            Unit currUnit = placedUnits[i];
+            if (currUnit.GroupID == tempUnit.GroupID)
+            {
+                currUnit.UnitDestroy(true);
+                placedUnits.RemoveAt(i);
+                i--;
+            }
+        }
+        GlobalRunningDataManager.Ins.RemoveUnitRecord(tempUnit.GroupID);
+        // An erased group comes back as a card with a new card ID at the star it was placed at.
+        // Its cost is given back before the new card takes it again.
+        coins += tempUnit.MonsterData.CastCoin;
+        SetUsingButton(tempUnit.MonsterData.ID, starNum, 0, true);
+        CheckButtonUpdate();
     }
 
     public GameObject unitsInRange(Vector3 position)
@@ -584,6 +601,10 @@ public class GameMode_NormalBattle : GameMode_Base
             Destroy(demoGroup.gameObject);
             demoGroup = null;
         }
+        else if (currentDemoCharacter != null)
+        {
+            Destroy(currentDemoCharacter);
+        }
         GameObject DemoGroup = new GameObject("demo");
         DemoGroup.tag = "Untagged";
         demoGroup = DemoGroup.AddComponent<UnitGroup_Normal>();
@@ -693,10 +714,9 @@ public class GameMode_NormalBattle : GameMode_Base
     
     public override void ClearData()
     {
-        // Calls eraseUnit on the first unit until none are left. This only ends if each call
-        // removes that unit, which fails when the pointer is over UI.
+        // Erases the group of the first unit until none are left; each call removes that unit.
         while(placedUnits.Count>0)
-        eraseUnit(placedUnits[0].transform.position);
+        eraseGroup(placedUnits[0]);
 
         placedUnits.Clear();
         FightSceneUI.Ins.cameraAnimator.SetTrigger("shake");
@@ -731,7 +751,10 @@ public class GameMode_NormalBattle : GameMode_Base
 
     public void endGame()
     {
-        FightCameraCtrl.Ins.SetFollowState(false);
+        if (FightCameraCtrl.Ins != null)
+        {
+            FightCameraCtrl.Ins.SetFollowState(false);
+        }
         FightSceneUI.Ins.gamePanel.SetBool("show", false);
     }
 
