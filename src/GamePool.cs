@@ -61,6 +61,10 @@ public class GamePool : MonoBehaviour
             ResourceRequest soundReuest = Resources.LoadAsync<AudioClip>(item);
             yield return soundReuest;
         }
+        if (OnSoundLoaded != null)
+        {
+            OnSoundLoaded();
+        }
         _allObjCount = paths.FxPaths.Count;
 
 
