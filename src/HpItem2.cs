@@ -159,6 +159,7 @@ public class HpItem2 : MonoBehaviour
 
         if (!needShining)
         {
+            barImage.fillAmount = tarRate;
             return;
         }
 
