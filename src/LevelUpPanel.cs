@@ -42,7 +42,8 @@ public class LevelUpPanel : MonoBehaviour
 
         // RewardIds is a '|'-separated id list, e.g. "12|7" gives [12, 7]; int.Parse throws on any
         // part that is not a number.
-        string[] split = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.refList.Find(o => o.Id == lv).RewardIds.Split('|');
+        var levelData = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.refList.Find(o => o.Id == lv);
+        string[] split = (levelData == null || string.IsNullOrEmpty(levelData.RewardIds)) ? new string[0] : levelData.RewardIds.Split('|');
         remindRewards.Clear();
         for (int i = 0; i < split.Length; i++)
         {
