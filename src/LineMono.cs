@@ -111,6 +111,7 @@ public class LineMono : MonoBehaviour
         {
             for (int i = 0; i < images.Length; i++)
             {
+                images[i].DOKill();
                 images[i].color = color;
             }
             return;
