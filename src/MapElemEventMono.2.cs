@@ -72,9 +72,10 @@ public class MapElemEventMonster : MapElemEventBase
             // than an exception, because the divisor is cast to float.
             var s = 4 / (float)monsterData.Height;
             manager.Model.transform.localScale = new Vector3(s, s, s);
-            // Runs even when the Unit component is absent, so the tinting below relies on every
-            // monster model carrying a Unit. Active tiles show white, inactive ones a dimmed gray
+            // Skipped when the Unit component is absent, since the tinting below needs a Unit.
+            // Active tiles show white, inactive ones a dimmed gray
             // of 180/255.
+            if (u == null) return;
             if (manager.Manager.MapGridData.Base.Active)
                 u.SetMaterialColor(Color.white);
             else
