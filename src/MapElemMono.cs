@@ -22,6 +22,7 @@ public class MapElemMono : MonoBehaviour
     public virtual void Show()
     {
         CreateModel();
+        isShow = model != null;
         ModelOperate();
     }
 
