@@ -239,6 +239,7 @@ public class MapManager : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             sliderPos = Input.mousePosition.y;
+            offset = 0;
         }
         else if (Input.GetMouseButton(0))
         {
