@@ -20,6 +20,10 @@ public class MasterSkillButton : SkillButtonBase
     static public MasterSkillButton Selected;
     public override void ButtonInit()
     {
+        if (rangeGO)
+        {
+            GamePool.Ins.RecycleGO(rangeGO.name, rangeGO.transform);
+        }
         rangeGO = GamePool.Ins.GetGO("UnityWhiteCircle",true);
         // The circle's scale equals the skill range, so the prefab is assumed to be one unit wide
         // at scale 1.
@@ -135,7 +139,8 @@ public class MasterSkillButton : SkillButtonBase
             MouseOnMove(Input.mousePosition);
             TimerSystem.Inst.AddTimer(300, () =>
             {
-                UseSkill();
+                if (!IsCD)
+                    UseSkill();
             });
         }
     }
@@ -195,9 +200,9 @@ public class MasterSkillButton : SkillButtonBase
 
     public void OnEndDrag(BaseEventData eventData)
     {
-        // Ending the drag over UI, such as dropping back on the bar, cancels the cast. Anywhere
-        // else it casts.
-        if (EventSystem.current.IsPointerOverGameObject())
+        // Ending the drag over UI, such as dropping back on the bar, off the ground, or outside a
+        // running battle cancels the cast. Otherwise it casts.
+        if (EventSystem.current.IsPointerOverGameObject() || !rangeGO.activeSelf || GameMode_Base.Ins?.battleState != BattleState.Running)
         {
             SetSelectState(false);
         }
