@@ -213,7 +213,7 @@ public class MessengerEvent
     public const string RefreshRedDot_SPReward = "RefreshRedDot_SEASONPASS";
     public const string RefreshRedDot_Task = "RefreshRedDot_TASK";
     public const string RefreshRedDot_Trial = "RefreshRedDot_TRIAL";
-    public const string RefreshRedDot_CombinePassive = "RefreshRedDot_CombinePassive";
+    public const string RefreshRedDot_CombinePassive = "RefreshRedDot_COMBINEPASSIVE";
     public const string RefreshRedDot_Talent = "RefreshRedDot_TALENT";
     /// <summary>
     /// 任务数值使用记录
