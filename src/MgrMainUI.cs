@@ -247,6 +247,8 @@ public class MgrMainUI : MonoBehaviour
         WndTalent.Instance.OnDestroy();
         WndTalentResult.Instance.OnDestroy();
         WndCurrencyExchange.Instance.OnDestroy();
+        WndCard.Instance.OnDestroy();
+        WndSkill.Instance.OnDestroy();
 
         Messenger.RemoveListener("ON_START_GUIDE", OnStartGuide);
         Messenger.RemoveListener("ON_END_GUIDE", OnEndGuide);
