@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
  
 public class NetworkTime: BaseSingleton<NetworkTime>{
@@ -53,11 +54,17 @@ public class NetworkTime: BaseSingleton<NetworkTime>{
                 ntpData[0] = 0x1B; // LeapIndicator = 0 (no warning), VersionNum = 3 (IPv4 only), Mode = 3 (Client Mode)
                 IPEndPoint ipEndPoint = new IPEndPoint(Dns.GetHostEntry(host).AddressList[0], TimeServerPort);
                 Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                socket.ReceiveTimeout = 5000;
-                socket.Connect(ipEndPoint);
-                socket.Send(ntpData);
-                socket.Receive(ntpData);
-                socket.Close();
+                try
+                {
+                    socket.ReceiveTimeout = 5000;
+                    socket.Connect(ipEndPoint);
+                    socket.Send(ntpData);
+                    socket.Receive(ntpData);
+                }
+                finally
+                {
+                    socket.Close();
+                }
 
                 long ntpTimestamp = ParseTimestamp(ntpData);
                 UpdateTimestamp(ntpTimestamp);
@@ -113,7 +120,8 @@ public class NetworkTime: BaseSingleton<NetworkTime>{
             state.socket.EndConnect(ar);
             state.socket.Send(state.data);
             // The request goes out through a blocking Send; the reply arrives in ReceiveCallBack.
-            state.socket.BeginReceive(state.data, 0, state.data.Length, 0, ReceiveCallBack, ar.AsyncState);
+            var recvAr = state.socket.BeginReceive(state.data, 0, state.data.Length, 0, ReceiveCallBack, ar.AsyncState);
+            ThreadPool.RegisterWaitForSingleObject(recvAr.AsyncWaitHandle, (s, timedOut) => { if (timedOut) state.socket.Close(); }, null, 5000, true);
         }
         catch (System.Exception ex)
         {
