@@ -110,6 +110,7 @@ public class NewChestPanel : MonoBehaviour
             else if (listCard[i].Relation == "LEAST")
             {
                 CardLeastRoot.SetActive(true);
+                TextCardLeast.text = "X" + listCard[i].Num.ToString();
                 TextCardLeast.color = CommonFunction.GetQualityColor(listCard[i].Quality);
                 TextCardLeast2.text = String.Format(BaseRefDataSingleton<RefLanguageList, LanguageData>.Instance.Get(40024), CommonFunction.GetQualityStr(listCard[i].Quality));
             }
