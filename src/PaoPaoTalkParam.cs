@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class PaoPaoTalkParam
@@ -12,9 +13,9 @@ public class PaoPaoTalkParam
         // transparent mask.
         string[] arr = paramss.Split('|');
         string[] posStr = arr[0].Split('_');
-        pos.x = float.Parse(posStr[0]);
-        pos.y = float.Parse(posStr[1]);
-        scale = float.Parse(arr[1]);
+        pos.x = float.Parse(posStr[0], CultureInfo.InvariantCulture);
+        pos.y = float.Parse(posStr[1], CultureInfo.InvariantCulture);
+        scale = float.Parse(arr[1], CultureInfo.InvariantCulture);
         content = BaseRefDataSingleton<RefLanguageList,LanguageData>.Instance.Get(int.Parse(arr[2]));
         MaskTransparent = false;
         if(arr.Length>3)
