@@ -9,6 +9,8 @@ public class ParticleMask : MonoBehaviour
 
     private List<Material> materials = new List<Material>();
 
+    private UnityEngine.Events.UnityAction<Vector2> clipListener;
+
     /// <summary>
     /// Accessing part.material creates per-renderer material instances, so clip values set here do
     /// not leak into the shared material.
@@ -18,7 +20,8 @@ public class ParticleMask : MonoBehaviour
         if (scrollRect)
         {
             // Reclips on every scroll so particles stay inside the mask as content moves.
-            scrollRect.onValueChanged.AddListener(e => { setClip(); });
+            clipListener = e => { setClip(); };
+            scrollRect.onValueChanged.AddListener(clipListener);
         }
 
         ParticleSystemRenderer[] parts = GetComponentsInChildren<ParticleSystemRenderer>();
@@ -53,5 +56,21 @@ public class ParticleMask : MonoBehaviour
             materials[i].SetVector("_ClipRect", vClipRect);
             materials[i].SetFloat("_UseClipRect", 1);
         }
+    }
+
+    void OnDestroy()
+    {
+        if (scrollRect != null && clipListener != null)
+        {
+            scrollRect.onValueChanged.RemoveListener(clipListener);
+        }
+        for (int i = 0; i < materials.Count; i++)
+        {
+            if (materials[i] != null)
+            {
+                Destroy(materials[i]);
+            }
+        }
+        materials.Clear();
     }
 }
