@@ -178,7 +178,7 @@ public class PlayerData : BasePrefData<PlayerData>
         LevelUpData tempLevelData = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.refList.Find((LevelUpData o) => {
             return o.Id == Level;
         });
-        if (Exp + addExp >= tempLevelData.LvlUpExp)
+        if (tempLevelData != null && Exp + addExp >= tempLevelData.LvlUpExp)
         {
             int currLevelExp = Exp;
             Level += 1;
