@@ -189,7 +189,7 @@ public class RefDropList : BaseRefDataSingleton<RefDropList, DropData>
                             data.Quality = dataEquip.Quality;
                         }
                         //装备最低品质
-                        if (dataEquip.Quality < minQuality)
+                        if (dataEquip == null || dataEquip.Quality < minQuality)
                         {
                             continue;
                         }
