@@ -20,8 +20,8 @@ public class TaskData
 
     public string GetName() {
         string str = "";
-        // "Chinese2" is matched here first, so it gets Name, never Traditional.
-        if (GameSettings.SystemLanguage == "Chinese" || GameSettings.SystemLanguage == "Chinese2")
+        // "Chinese2" is matched by its own branch below, so it gets Traditional.
+        if (GameSettings.SystemLanguage == "Chinese")
         {
             str = Name;
         }
@@ -45,7 +45,7 @@ public class TaskData
     public string GetDesc() {
 
         string str = "";
-        if (GameSettings.SystemLanguage == "Chinese" || GameSettings.SystemLanguage == "Chinese2")
+        if (GameSettings.SystemLanguage == "Chinese")
         {
             str = Desc;
         }
