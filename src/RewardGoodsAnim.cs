@@ -27,9 +27,9 @@ public class RewardGoodsAnim
 
     void Step1()
     {
-        // Kills any tweens still running on the image, so a second Trigger on the same image
+        // Kills any tweens still running on the image's transform, so a second Trigger on the same image
         // restarts it and does not stack moves.
-        obj.DOKill();
+        obj.transform.DOKill();
         obj.gameObject.SetActive(true);
         obj.transform.position = startPos;
         obj.transform.DOMove(randomPos, UnityEngine.Random.Range(step1TimeLimit.x, step1TimeLimit.y)).SetEase(Ease.InOutQuad).OnComplete(Step2);
@@ -38,19 +38,23 @@ public class RewardGoodsAnim
     {
         if (obj != null)
         {
-            obj.DOPause();
+            obj.transform.DOPause();
+            CanvasGroup group = obj.GetComponent<CanvasGroup>();
+            if (group != null) group.DOPause();
         }
     }
     public void OnContinue()
     {
         if (obj != null)
         {
-            obj.DOPlay();
+            obj.transform.DOPlay();
+            CanvasGroup group = obj.GetComponent<CanvasGroup>();
+            if (group != null) group.DOPlay();
         }
     }
     void Step2()
     {
-        obj.DOKill();
+        obj.transform.DOKill();
         float time = UnityEngine.Random.Range(step2TimeLimit.x, step2TimeLimit.y);
         if (alphaDisappearAnim)
         {
@@ -58,8 +62,10 @@ public class RewardGoodsAnim
             // 0.32 and starts after 0.48.
             float fadeTime = time*0.4f;
             // This needs a CanvasGroup on the image's object. Without one, GetComponent returns
-            // null and this line throws.
-            obj.GetComponent<CanvasGroup>().DOFade(0, fadeTime).SetDelay(time- fadeTime).SetEase(Ease.InOutCubic);
+            // null and the fade is skipped.
+            CanvasGroup group = obj.GetComponent<CanvasGroup>();
+            if (group != null)
+                group.DOFade(0, fadeTime).SetDelay(time- fadeTime).SetEase(Ease.InOutCubic);
         }
         obj.transform.DOMove(endPos, time).SetEase(Ease.InOutCubic).OnComplete(() =>
         {
