@@ -110,6 +110,7 @@ public class ScrollButton : MonoBehaviour
             img.rectTransform.anchorMax = Vector2.one;
             var glayout = ScrollPanel.instance.gridPanel;
             img.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, glayout.spacing.x + glayout.cellSize.x);
+            img.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, glayout.spacing.y + glayout.cellSize.y);
         }
 
         AddListener();
@@ -154,7 +155,7 @@ public class ScrollButton : MonoBehaviour
         if (selected == value) return;
         selected = value;
         SetText();
-        imgIcon.sprite = Data.IconSelected;
+        if (!IsLock) imgIcon.sprite = Data.IconSelected;
         imgIcon.transform.DOLocalMove(selected ? Vector3.up * (MoveLocalY+height) : Vector3.zero, SmoothTime);
         DOTween.To(() => m_rectTran.sizeDelta, v => m_rectTran.sizeDelta = v, new Vector2(selected ? width * 2 : width, m_rectTran.sizeDelta.y), SmoothTime);
     }
@@ -236,7 +237,7 @@ public class ScrollButton : MonoBehaviour
         // An empty key refreshes every button; otherwise ParamKey is matched case-insensitively.
         // The lock state is re-read from Data, and the overlay is destroyed once unlocked.
         if (Data != null)
-            if (Data.ParamKey.ToLower() == key.ToLower() || string.IsNullOrEmpty(key))
+            if (string.IsNullOrEmpty(key) || (Data.ParamKey != null && Data.ParamKey.ToLower() == key.ToLower()))
             {
                 IsLock = Data.IsLock;
                 imgIcon.sprite = IsLock ? ScrollPanel.instance.imgLock : Data.IconSelected;
