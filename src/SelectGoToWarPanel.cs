@@ -257,9 +257,9 @@ public class SelectGoToWarPanel : MonoBehaviour
         {
             FightUnit unit = new FightUnit(BasePrefData<PrepareWarData>.Instance.PrepareCards[i].CardId, 1, 1, CardType.Monster);
             unit.Level = BasePrefData<CardData>.Instance.Get(unit.Id).Lv;
-            // IDs at 10000 and above are treated as skill cards and lower IDs as monsters; this
-            // uses >= while SortData uses > 10000.
-            if (unit.Id >= 10000)
+            // IDs above 10000 are treated as skill cards and lower IDs as monsters, matching
+            // SortData.
+            if (unit.Id > 10000)
             {
                 unit.CardType = CardType.Skill;
             }
