@@ -106,7 +106,7 @@ public class SkillGroupBase
 
         if (!isEnd&&isAllPartEnd)
         {
-            isEnd = isAllPartEnd;
+            SkillLogicFinish();
         }
 
         if (IsEnd)
