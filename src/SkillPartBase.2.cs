@@ -624,7 +624,7 @@ public class SkillPart_EndAttackWithTime : SkillPartBase
     public override void Action()
     {
         // While the unit cannot act, the end timer pauses.
-        if (!tv.BelongUnit.CanDoAI)
+        if (tv.BelongUnit != null && !tv.BelongUnit.CanDoAI)
         {
             return;
         }
@@ -860,8 +860,8 @@ public class SkillPart_FlyFollow : SkillPartBase
                             // Stores the landing point and facing before the jump starts. A later
                             // part that inherits the position sees the target, not the mid-air
                             // pose. tv.belongEntity is used without a null check here.
-                            tv.belongEntity.InheritPos = tv.TargetPos;
-                            tv.belongEntity.InheritRotation = Quaternion.LookRotation(tv.TargetPos - tv.BelongUnit.transform.position);
+                            tv.belongEntity.InheritPos = useGroupTarget ? tv.TargetPos : tarPos;
+                            tv.belongEntity.InheritRotation = Quaternion.LookRotation((useGroupTarget ? tv.TargetPos : tarPos) - tv.BelongUnit.transform.position);
 
                         }
 
@@ -892,10 +892,9 @@ public class SkillPart_FlyFollow : SkillPartBase
                         //使用DoTween实现子弹飞行效果
                         flyTweener = tv.FxGo.transform.DOMove(tarPos, tweenerTime).OnComplete(() =>
                               {
-                                  // The return leg is a separate tween that is not stored, so
-                                  // End() on this part cannot kill it. Only the outbound
-                                  // flyTweener is tracked.
-                                  tv.FxGo.transform.DOMove(firstPos, tweenerTime).OnComplete(() =>
+                                  // The return leg is stored in flyTweener in place of the
+                                  // outbound tween, so End() on this part can kill it.
+                                  flyTweener = tv.FxGo.transform.DOMove(firstPos, tweenerTime).OnComplete(() =>
                                   {
                                       End();
                                   })
