@@ -18,6 +18,7 @@ public class SkillPart_NormalMove : SkillPartBase
     public bool endLogic;
     Tweener jumpTweener;
     bool sortFar;
+    bool ended;
     public SkillPart_NormalMove(SkillGroupBase _belongGroup, SkillPartConditionBase condition,float _delay,bool sortFar) : base(_belongGroup, condition)
     {
         moveTime = 1;
@@ -38,6 +39,7 @@ public class SkillPart_NormalMove : SkillPartBase
 
     public override void Start()
     {
+        ended = false;
         if (!useUnitTarget)
         {
             jumpTweener = tv.BelongUnit.transform.DOMove(tarPos, moveTime).OnComplete(() =>
@@ -51,6 +53,7 @@ public class SkillPart_NormalMove : SkillPartBase
             // not at Start.
             TimerSystem.Inst.AddTimer((int)(delayTime * 1000), () =>
             {
+                if (ended) return;
                 // sortFar is passed to GetSaveJumpPoint; the only other difference between the two
                 // calls.
                 if (sortFar)
@@ -88,6 +91,7 @@ public class SkillPart_NormalMove : SkillPartBase
     public override void End()
     {
         base.End();
+        ended = true;
         if (jumpTweener != null && jumpTweener.IsActive() && jumpTweener.IsPlaying())
         {
             jumpTweener.Kill();
