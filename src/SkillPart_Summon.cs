@@ -116,7 +116,7 @@ public class SkillPart_Summon : SkillPartBase
             else
             {
                 // Without push the unit spawns straight at its point, enabled.
-                summonU = CommonFunction.SummonSpawnUnit(tv.BelongUnit.UnitType, tarSummonID, tv.BelongUnit.FightUnit.Star, tv.BelongUnit.FightUnit.Level, listPos[k], tv.BelongUnit.transform.rotation.y,true, tv.BelongUnit.UnitProperty.rate, tv.BelongUnit.UnitProperty.advancePropertys, true);
+                summonU = CommonFunction.SummonSpawnUnit(tv.BelongUnit.UnitType, tarSummonID, tv.BelongUnit.FightUnit.Star, tv.BelongUnit.FightUnit.Level, listPos[k], tv.BelongUnit.transform.eulerAngles.y,true, tv.BelongUnit.UnitProperty.rate, tv.BelongUnit.UnitProperty.advancePropertys, true);
             }
 
             // Each summon is registered with the limit and unregistered through its death
