@@ -14,10 +14,12 @@ public class Skill_2010 : SkillEntityBase
     }
 
     private AudioSource source;
+    private bool stopped;
     //Setting
     public override void InitSkill(Unit unit, Unit tarunit, int lv)
     {
         base.InitSkill(unit, tarunit, lv);
+        stopped = false;
 
         Vector3 dir = (tarunit.transform.position - unit.transform.position).normalized;
         // The turnaround point lies FlySpeed × 0.9 units ahead of the shot point toward the
@@ -64,9 +66,10 @@ public class Skill_2010 : SkillEntityBase
 
         SetGroups(skillGroups);
         
-        // The looping sound starts 0.5s later. If the skill ends before then, source is still
-        // unset when StopSound runs, and the sound starts afterward.
+        // The looping sound starts 0.5s later. If the skill ends before then, the sound is not
+        // started.
         TimerManager.Instance.Excute(0.5f, ()=>{
+            if (stopped) return;
             source = GameControl.Instance.PlaySoundBattleByName(ID.ToString(),true);
         }); 
     }
@@ -77,12 +80,14 @@ public class Skill_2010 : SkillEntityBase
     public override void EneityBreak()
     {
         base.EneityBreak();
+        stopped = true;
         GameControl.Instance.StopSound(source);
     }
 
     public override void EneityEnd()
     {
         base.EneityEnd();
+        stopped = true;
         GameControl.Instance.StopSound(source);
     }
     
