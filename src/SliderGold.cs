@@ -125,7 +125,7 @@ public class SliderGold : MonoBehaviour
             speed = minSpeed;
         }
         // Without Mathf.Abs here, a target below the current count gives a negative duration.
-        sliderTime = (nextCurValue - curValue) / speed;
+        sliderTime = Mathf.Abs(nextCurValue - curValue) / speed;
     }
 
     public void ChangeDuration(float duration) {
