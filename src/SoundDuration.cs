@@ -16,7 +16,7 @@ public class SoundDuration : MonoBehaviour
         // A delay of zero or less starts no timer, so the sound keeps playing.
         if (_destroyTime > 0f)
         {
-            base.StartCoroutine(Destroy());
+            base.StartCoroutine("Destroy");
         }
     }
 
