@@ -119,6 +119,7 @@ public class StarShowMono2 : MonoBehaviour
     {
         NameCG.DOKill(false);
         NameCG.alpha = 1;
+        NameCG.gameObject.SetActive(true);
         // Shows at full alpha, then fades out over one second and deactivates the name root.
         NameCG.DOFade(0, 1f).OnComplete(HideNameRoot);
     }
