@@ -131,7 +131,10 @@ public class TapDBManager : MonoBehaviour
 
     void OnDestroy ()
     {
-        // Ends the analytics session whenever this component is destroyed.
-        TalkingDataGA.OnEnd ();
+        // Ends the analytics session when the kept instance is destroyed.
+        if (Instance == this)
+        {
+            TalkingDataGA.OnEnd ();
+        }
     }
 }
