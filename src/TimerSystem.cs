@@ -78,7 +78,7 @@ public class TimerSystem : MonoBehaviour
 		if (!needTimeScale) {
 			timer = new TimerSystem.Timer (go);
 		} else {
-			timer = new TimerSystem.Timer_Scale ();
+			timer = new TimerSystem.Timer_Scale (go);
 		}
 		timer.lifeTime = lifeTime;
 		timer.callback = callback;
@@ -153,11 +153,12 @@ public class TimerSystem : MonoBehaviour
 				try {
 					list[i].OnUpdate ();
 				} catch (Exception ex) {
-					// A timer whose update throws is dropped without Clear. After RemoveAt, i++
-					// then skips the timer that moved into this slot for this frame.
+					// A timer whose update throws is dropped without Clear. i is not advanced, so
+					// the timer that moved into this slot still runs this frame.
 					list.RemoveAt (i);
 					DebugGame.LogError ("关闭了一个报错的计时器");
 					DebugGame.LogError (ex.ToString ());
+					continue;
 				}
 				i++;
 			}
@@ -333,13 +334,23 @@ public class TimerSystem : MonoBehaviour
 		/// </summary>
 		private int _preRun;//上次间隔回调时的运行时间
 
+		private bool hasGameObject;//是否绑定了游戏物体
+
 		public Timer_Scale ()
 		{
 			_preRun = 0;
 			_runTime = 0;
 		}
 
-		public override bool canCallbak { get { return true; } }
+		public Timer_Scale (GameObject go)
+		{
+			this.go = go;
+			this.hasGameObject = true;
+			_preRun = 0;
+			_runTime = 0;
+		}
+
+		public override bool canCallbak { get { return !hasGameObject || go != null; } }
 
 		public override int surplusTime {
 			get { return (int)(lifeTime - _runTime * 1000); }
