@@ -7,6 +7,7 @@ public class UIMaterialMono : MonoBehaviour
     private float lerpSpeed;
     private Color tarColor;
     private int colorId;
+    private Material[] materialCopies;
     bool inited ;
 
     void Awake()
@@ -23,13 +24,29 @@ public class UIMaterialMono : MonoBehaviour
         inited = true;
         objs = GetComponentsInChildren<Graphic>();
         curColor = new Color[objs.Length];
+        materialCopies = new Material[objs.Length];
         for (int i = 0; i < objs.Length; i++)
         {
             Material material = objs[i].material;
             // Each Graphic gets its own material copy, so changing colours here does not touch the
             // shared material.
             material = GameObject.Instantiate(material);
+            materialCopies[i] = material;
             objs[i].material = material;
+        }
+    }
+    void OnDestroy()
+    {
+        if (materialCopies == null)
+        {
+            return;
+        }
+        for (int i = 0; i < materialCopies.Length; i++)
+        {
+            if (materialCopies[i] != null)
+            {
+                Destroy(materialCopies[i]);
+            }
         }
     }
     public void SetMaterialColor(string name, Color tarColor, float lerpSpeed)
@@ -43,6 +60,13 @@ public class UIMaterialMono : MonoBehaviour
             for (int i = 0; i < objs.Length; i++)
             {
                 objs[i].material.SetColor(id, tarColor);
+                curColor[i] = objs[i].material.GetColor(id);
+            }
+        }
+        else
+        {
+            for (int i = 0; i < objs.Length; i++)
+            {
                 curColor[i] = objs[i].material.GetColor(id);
             }
         }
