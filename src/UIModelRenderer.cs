@@ -359,6 +359,11 @@ public class UIModelRenderer : MonoBehaviour
             if (uiCamera == null)
             {
                 GetUICamera();
+                // Without a UI camera there is nothing to cull against, so the camera object stays on.
+                if (uiCamera == null)
+                {
+                    m_goCamera.SetActive(true);
+                }
                 // Returns after searching, so culling starts on a later frame once a UI camera has
                 // been found.
                 return;
