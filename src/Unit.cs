@@ -822,7 +822,7 @@ public class Unit : MonoBehaviour
         shaderColorTweener.Kill();
         for (int i = 0; i < meshRenderers.Length; i++)
         {
-            Color ColorTemp = meshRenderers[i].material.color;
+            Color ColorTemp = meshRenderers[i].sharedMaterial.color;
             Color targColor = new Color(1f, 1, 1, 0);
             shaderColorTweener = DOTween.To(() => { return ColorTemp; }, x => { ColorTemp = x; }, targColor, 1).OnUpdate(() =>
             {
@@ -918,6 +918,7 @@ public class Unit : MonoBehaviour
     public void UnitDestroy(bool deleteRoomData = true)//加这个bool的用意：有时候不需要remove掉roomdata 因为这样会让循环的时候 有时候集合里被删除 会被类化 所以提供一个参数 就不会这样  
     {
         ClearData(deleteRoomData);
+        deathCallback = null;
         GamePool.Ins.RecycleGO(this.gameObject.name, this.transform);
         hpItem?.Recycle();
         hpItem = null;
