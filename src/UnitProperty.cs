@@ -52,10 +52,9 @@ public class UnitProperty
 
     public void SetHpMax()
     {
-        // This recomputes from base stats only, so Hp bonuses applied earlier are no longer
-        // included.
+        // This recomputes from base stats and re-applies the current Hp bonus.
         float initHp = CommonFunction.GetPropertyValue(monsterData.Hp, fightUnit.Level, fightUnit.Star, 0.1f);
-        maxHp = initHp * rate;
+        maxHp = initHp * rate * (1f + GetAdvancePropertyValue(UnitAdvancePropertyType.MaxHp));
         curHp = maxHp;
     }
 
@@ -102,10 +101,11 @@ public class UnitProperty
         {
             var old = this.maxHp;
 
-            // Each call scales the current maxHp, so bonuses compound: maxHp 100 with Hp 0.2 gives
-            // 120, and setting 0.2 again gives 144. A unit at full health stays full; a wounded
+            // Each call scales the base maxHp, so bonuses do not compound: base 100 with Hp 0.2 gives
+            // 120, and setting 0.2 again still gives 120. A unit at full health stays full; a wounded
             // one keeps its curHp unless it now exceeds maxHp.
-            this.maxHp = (1f + this.GetAdvancePropertyValue(type)) * this.maxHp;
+            var baseHp = CommonFunction.GetPropertyValue(this.monsterData.Hp, this.fightUnit.Level, this.fightUnit.Star, 0.1f) * this.rate;
+            this.maxHp = (1f + this.GetAdvancePropertyValue(type)) * baseHp;
 
             if(this.curHp > this.maxHp)
             {
