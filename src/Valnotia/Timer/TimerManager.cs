@@ -95,12 +95,18 @@ namespace Valnotia.Timer
             // timer by its index.
             timer.Excute(time, delegate
             {
-                if (callback != null)
+                try
                 {
-                    callback();
+                    if (callback != null)
+                    {
+                        callback();
+                    }
                 }
-                timer.Using = true;
-                this.Recycle(timer.Index);
+                finally
+                {
+                    timer.Using = true;
+                    this.Recycle(timer.Index);
+                }
             });
             // Index is read after Timer.Excute returns, so for a time of 0 the timer has already
             // fired and -1 is returned.
@@ -113,11 +119,17 @@ namespace Valnotia.Timer
             timer.Using = true;
             timer.Excute(time, delegate
             {
-                if (callback != null)
+                try
                 {
-                    callback();
+                    if (callback != null)
+                    {
+                        callback();
+                    }
                 }
-                this.Recycle(timer.Index);
+                finally
+                {
+                    this.Recycle(timer.Index);
+                }
             }, true);
             return timer.Index;
         }
@@ -151,11 +163,15 @@ namespace Valnotia.Timer
             try
             {
 
-                // A callback that recycles its timer removes it from Alive during this loop. The
-                // next entry shifts into that slot and is skipped until the following frame.
-                for (int i = 0; i < Alive.Count; i++)
+                // A callback that recycles its timer removes it from Alive during this loop, so the
+                // loop walks a copy and skips timers that are no longer in Alive.
+                Timer[] timers = Alive.ToArray();
+                for (int i = 0; i < timers.Length; i++)
                 {
-                    Alive[i].OnUpdate(deltaTime);
+                    if (Alive.Contains(timers[i]))
+                    {
+                        timers[i].OnUpdate(deltaTime);
+                    }
                 }
             }
             catch(Exception e)
