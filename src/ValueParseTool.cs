@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public static class ValueParseTool
@@ -15,8 +16,8 @@ public static class ValueParseTool
     }
     public static float ToFloat(this string str)
     {
-        // float.Parse follows the current culture's decimal separator.
-        return float.Parse(str);
+        // float.Parse uses the invariant culture, so '.' is always the decimal separator.
+        return float.Parse(str, CultureInfo.InvariantCulture);
     }
     public static Vector3 ToVector(this string str, char separator = '|')
     {
