@@ -82,7 +82,7 @@ public class WebRequestManager : MonoBehaviour
         {
 
             yield return www.Send();
-            if (www.isNetworkError)
+            if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
             }
@@ -125,6 +125,7 @@ public class WebRequestManager : MonoBehaviour
         {
             action(request.downloadHandler);
         }
+        request.Dispose();
 
     }
 
@@ -144,6 +145,7 @@ public class WebRequestManager : MonoBehaviour
         {
             action(handleTexture);
         }
+        request.Dispose();
     }
 
 
@@ -168,10 +170,20 @@ public class WebRequestManager : MonoBehaviour
         }
 
         UnityWebRequest request = UnityWebRequest.Post(url, form);
+        UploadHandler formUpload = request.uploadHandler;
+        DownloadHandler formDownload = request.downloadHandler;
         // This raw handler replaces the upload handler built from the form, so the bytes sent are
         // the UTF-8 data.
         request.uploadHandler = new UploadHandlerRaw(bytes);//上传处理程序（UploadHandler）
         request.downloadHandler = new DownloadHandlerBuffer();
+        if (formUpload != null)
+        {
+            formUpload.Dispose();
+        }
+        if (formDownload != null)
+        {
+            formDownload.Dispose();
+        }
 
         request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         if (keyHeaders != null)
@@ -192,6 +204,7 @@ public class WebRequestManager : MonoBehaviour
         {
             action(request.downloadHandler);
         }
+        request.Dispose();
     }
 
     public IEnumerator PostData(string url, string data, Action<DownloadHandler> action, List<string> keyHeaders = null, List<string> valueHeaders = null)
@@ -223,6 +236,7 @@ public class WebRequestManager : MonoBehaviour
         {
             action(request.downloadHandler);
         }
+        request.Dispose();
     }
 
     IEnumerator Post(string url, string data, Action<DownloadHandler> action)
