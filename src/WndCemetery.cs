@@ -115,6 +115,8 @@ public class WndCemetery : BaseWndSingleton<WndCemetery, WndCemeteryMono>
         // The window object is destroyed on every close, so the stored mono reference is cleared.
         GameObject.Destroy(mono.gameObject);
         mono = default(WndCemeteryMono);
+        inited = false;
+        items.Clear();
     }
 
     public void Init()
