@@ -49,18 +49,18 @@ public class WndDailyBonus : BaseWndSingleton<WndDailyBonus, WndDailyBonusMono>
 
     private void RecvOnClick(object obj)
     {
-        // LoginNum counts from 0, so (LoginNum + 1) is the day shown to the player; the index
+        // LoginNum counts from 0, so (LoginNum % 7 + 1) is the day shown to the player; the index
         // wraps every 7 days.
         int i = PlayerData.Instance.LoginNum % 7;
         CommonFunction.AddNewReward(wndItems[i].Data, 1f, null, "七日签到");
 
         TapDBManager.Instance.OnEvent("七日签到", new Dictionary<string, object>()
             {
-                {"签到天数(登录第" + PlayerData.Instance.LoginNumGlobal + "天)", "第" + (PlayerData.Instance.LoginNum + 1) + "天" },
+                {"签到天数(登录第" + PlayerData.Instance.LoginNumGlobal + "天)", "第" + (PlayerData.Instance.LoginNum % 7 + 1) + "天" },
             });
 
-        // After day 7 (index 6) the counter goes back to 0 and the calendar starts over.
-        PlayerData.Instance.LoginNum = (PlayerData.Instance.LoginNum + 1) % 7;
+        // After day 7 (index 6) the day index (LoginNum % 7) goes back to 0 and the calendar starts over.
+        PlayerData.Instance.LoginNum = PlayerData.Instance.LoginNum + 1;
         PlayerData.Instance.LoginDate = CommonFunction.GetIntTime(DateTime.Now);
         WndNewMain.Instance.SetDailyBonusState();
 
