@@ -18,7 +18,11 @@ public class WndHint : BaseWndSingleton<WndHint, WndHintMono>
     public override void OnOpen()
     {
         base.OnOpen();
-        // The reference is cleared first so a stale timer handle is never kept.
+        // Any previous timer is removed first so a stale timer handle is never kept.
+        if (_thisTimer != null)
+        {
+            Inst.Remove(_thisTimer);
+        }
         _thisTimer = null;
         _thisTimer = Inst.AddTimer(1000, () =>
         {
