@@ -175,8 +175,11 @@ public class WndItemChest : MonoBehaviour
     private void RefreshGuarantState()
     {
         chestEpic.RefreshGuarantState(2148, BasePrefData<PlayerData>.Instance.EpicChestGuarant);
-        // chestEpicTen is never assigned in Start, so this holds only if it was set elsewhere.
-        chestEpicTen.RefreshGuarantState(2150);
+        // chestEpicTen is never assigned in Start, so it is refreshed only when it has been set.
+        if (chestEpicTen != null)
+        {
+            chestEpicTen.RefreshGuarantState(2150);
+        }
     }
 
     private void NormalChestFreeOpen()
