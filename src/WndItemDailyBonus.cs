@@ -39,6 +39,7 @@ public class WndItemDailyBonus : MonoBehaviour
             return;
         }
 
+        gameObject.SetActive(true);
         CommonFunction.SetTxt(txtTitle, 1018, index + 1);
         switch ((RewardType)Data.RewardType)
         {
