@@ -56,8 +56,11 @@ public class WndItemDailyShop : MonoBehaviour
 
     public void RefreshLocalText()
     {
-        // This assumes SetData has already filled the goods list. Otherwise the list is null when
-        // the language changes.
+        // Nothing is refreshed until SetData has filled the goods list.
+        if (goods == null)
+        {
+            return;
+        }
         foreach (var item in goods)
         {
             item.RefreshLocalText();
@@ -100,7 +103,7 @@ public class WndItemDailyShop : MonoBehaviour
         {
             // Cloning goods[0] requires at least one tile in the grid.
             WndItemDailyGoods2 newItem = GameObject.Instantiate<WndItemDailyGoods2>(goods[0]);
-            newItem.transform.SetParent(tranGrid);
+            newItem.transform.SetParent(tranGrid, false);
             goods.Add(newItem);
             return newItem;
         }
