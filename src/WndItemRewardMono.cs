@@ -223,6 +223,7 @@ public class WndItemRewardMono : MonoBehaviour
                     imgType.SetSprite("Main_Atlas", string.Empty);
                     CommonFunction.SetTxt(txtLv, string.Empty);
                 }
+                m_quality = 0;
                 break;
         }
 
