@@ -21,6 +21,7 @@ public class WndItemSkill : MonoBehaviour
         // An unknown id hides the item. Slots pass 0 for empty entries.
         if (data == null)
         {
+            Data = null;
             this.SetVisible(false);
             return;
         }
