@@ -38,8 +38,9 @@ public class WndLotteryReward : MonoBehaviour
 
         if (_closeCallBack != null)
         {
-            _closeCallBack();
+            Callback cb = _closeCallBack;
             _closeCallBack = null;
+            cb();
         }
     }
 }
