@@ -241,8 +241,8 @@ public class WndNewMain : BaseWndSingleton<WndNewMain, WndNewMainMono>
         LevelUpData levelUp = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.Get(lvl);
         if (levelUp != null)
         {
-            // This path has no zero guard, so a LvlUpExp of 0 gives Infinity or NaN.
-            float v = ((float)exp / levelUp.LvlUpExp);
+            // A zero requirement fills the bar, which avoids dividing by zero.
+            float v = (levelUp.LvlUpExp == 0 ? 1f : ((float)exp / levelUp.LvlUpExp));
             if (mono.imgExp)
             {
                 mono.imgExp.fillAmount = v;
