@@ -322,7 +322,7 @@ public class WndSeasonPass : BaseWndSingleton<WndSeasonPass, WndSeasonPassMono>
 
                 CommonFunction.SetTxt(mono.txtProgress,
                     total == 0 ? string.Empty : $"{prog}/{total}");
-                mono.sliderExp.value = (float)prog / (float)total;
+                mono.sliderExp.value = total == 0 ? 1f : (float)prog / (float)total;
                 // acc counts the caps visited, so this displays the one-based level, matching Lv +
                 // 1 in SetSeasonLevel. In the example, 3 + 3 = 6.
                 CommonFunction.SetTxt(mono.txtLevel, (startLv + acc).ToString());
@@ -544,6 +544,7 @@ public class WndSeasonPass : BaseWndSingleton<WndSeasonPass, WndSeasonPassMono>
     }
 
     private bool hasRewardLoaded;
+    private Coroutine rewardFillRoutine;
     private float addTime = 0.5f;
     private float flyDuration = 0.3f;
 
@@ -578,8 +579,12 @@ public class WndSeasonPass : BaseWndSingleton<WndSeasonPass, WndSeasonPassMono>
     {
         if (!hasRewardLoaded)
         {
-            mono.StopCoroutine(IE_FillData_Reward());
-            mono.StartCoroutine(IE_FillData_Reward());
+            if (rewardFillRoutine != null)
+            {
+                mono.StopCoroutine(rewardFillRoutine);
+            }
+
+            rewardFillRoutine = mono.StartCoroutine(IE_FillData_Reward());
             return;
         }
 
