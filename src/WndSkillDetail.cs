@@ -74,7 +74,7 @@ public class WndSkillDetail : BaseWndSingleton<WndSkillDetail, WndSkillDetailMon
 		strStatus.AppendLine(CommonFunction.GetQualityStr(data.Quality));
 		mono.txtStatus.SetTxt(strStatus.ToString());
 		mono.txtTitle.SetTxt(data.NameKey);
-		mono.txtValue_Damage.SetTxt(info.GetUpgradeValue(data.Damage));
+		mono.txtValue_Damage.SetTxt(GetValue(info, data.Damage));
 		mono.txtValue_Range.SetTxt(data.SkillRange.ToString());
 		mono.txtValue_CoolDown.SetTxt(data.CD.ToString());
 		// Cost is looked up from the displayed level and quality, so for an unowned card it is the
