@@ -450,15 +450,14 @@ public class WndStage : BaseWndSingleton<WndStage, WndStageMono>
     }
 
     /// <summary>
-    /// moveFlaging is cleared only when a callback is set, so a fade started with a null callback
-    /// keeps running in MoveFlagLogic.
+    /// moveFlaging is cleared first, then the callback runs when one is set.
     /// </summary>
     public void EndMoveFlag()
     {
+        moveFlaging = false;
         if (moveFlagCallback != null)
         {
             moveFlagCallback();
-            moveFlaging = false;
         }
     }
 
@@ -475,8 +474,8 @@ public class WndStage : BaseWndSingleton<WndStage, WndStageMono>
             moveFlagingTiming = 1;
         }
 
-        // moveFlagPreBtn must be non-null while fading; with no line to it the move ends at once.
-        if (!moveFlagBtn.lines.ContainsKey(moveFlagPreBtn.StageConfigData.Id))
+        // With no previous button, or no line to it, the move ends at once.
+        if (moveFlagPreBtn == null || !moveFlagBtn.lines.ContainsKey(moveFlagPreBtn.StageConfigData.Id))
         {
             this.EndMoveFlag();
             return;
@@ -485,10 +484,9 @@ public class WndStage : BaseWndSingleton<WndStage, WndStageMono>
         LineMono line = moveFlagBtn.lines[moveFlagPreBtn.StageConfigData.Id];
         mono.CurPosFlag.transform.localPosition = BezierUtils.CalculateCubicBezierPoint(moveFlagingTiming, line.startPoint, line.controlPoint, line.endPoint);
         // The timer is clamped to exactly 1 above, so this equality test is reached.
-        if (moveFlagingTiming == 1 && moveFlagCallback != null)
+        if (moveFlagingTiming == 1)
         {
-            moveFlagCallback();
-            moveFlaging = false;
+            this.EndMoveFlag();
         }
     }
 
