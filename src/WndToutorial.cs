@@ -242,6 +242,7 @@ public class WndToutorial : BaseWndSingleton<WndToutorial, WndToutorialMono>
         ClickEventListener.Get(temp.gameObject).RegistOnClick(obj =>
         {
             temp.gameObject.SetActive(false);
+            if (tweener != null) tweener.Kill(false);
             OnClose();
             WndChestReward.Instance.OpenChest(1, 0, 1, true);
             // The level is saved only after the chest actually opens. Closing the game earlier
@@ -349,6 +350,7 @@ public class WndToutorial : BaseWndSingleton<WndToutorial, WndToutorialMono>
         ClickEventListener.Get(temp.gameObject).RegistOnClick(obj =>
         {
             temp.gameObject.SetActive(false);
+            if (tweener != null) tweener.Kill(false);
             OnClose();
             WndTalent.Instance.UpgradeOnClick(false);
             // Setting the level to 7 is what makes ChestIsUnLock true (together with
@@ -374,6 +376,7 @@ public class WndToutorial : BaseWndSingleton<WndToutorial, WndToutorialMono>
         ClickEventListener.Get(temp.gameObject).RegistOnClick(obj =>
         {
             temp.gameObject.SetActive(false);
+            if (tweener != null) tweener.Kill(false);
             OnClose();
             WndTalentResult.Instance.Close();
         });
