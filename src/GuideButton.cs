@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -18,8 +19,8 @@ public class GuideButton : BaseGuide
         flagLargeId = int.Parse(guideParams[0]);
         flagId = int.Parse(guideParams[1]);
         fxName = guideParams[2];
-        delayTime = float.Parse(guideParams[3]);
-        maskScale = float.Parse(guideParams[4]);
+        delayTime = float.Parse(guideParams[3], CultureInfo.InvariantCulture);
+        maskScale = float.Parse(guideParams[4], CultureInfo.InvariantCulture);
     }
 
     public override void Start()
