@@ -208,7 +208,9 @@ public class WndNewMain : BaseWndSingleton<WndNewMain, WndNewMainMono>
     {
         int lvl = BasePrefData<PlayerData>.Instance.Level;
         int exp = BasePrefData<PlayerData>.Instance.Exp;
-        int nextExp = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.Get(lvl).LvlUpExp;
+        LevelUpData levelData = BaseRefDataSingleton<RefLevelUpList, LevelUpData>.Instance.Get(lvl);
+        // The last level has no row: no requirement, so the bar shows full.
+        int nextExp = levelData == null ? 0 : levelData.LvlUpExp;
 
         CommonFunction.SetTxt(mono.txtLv, lvl.ToString());
         // A zero requirement hides the text and fills the bar, which avoids dividing by zero.
