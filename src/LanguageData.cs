@@ -33,8 +33,7 @@ public class RefLanguageList : BaseRefDataSingleton<RefLanguageList, LanguageDat
         {
             if (refList[i].ItemId == _Id)
             {
-                // "Chinese2" is caught here, so the Traditional branch below is never reached.
-                if (GameSettings.SystemLanguage == "Chinese" || GameSettings.SystemLanguage== "Chinese2")
+                if (GameSettings.SystemLanguage == "Chinese")
                 {
                     str = refList[i].Name;
                     break;
