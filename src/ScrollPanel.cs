@@ -300,8 +300,8 @@ public class ScrollPanel : MonoBehaviour
                 continue;
             if (item.Data == null)
                 continue;
-            // The key match ignores case; a null ParamKey throws here.
-            if (item.Data.ParamKey.ToLower().Equals(key.ToLower()))
+            // The key match ignores case; a page with no ParamKey never matches.
+            if (item.Data.ParamKey != null && item.Data.ParamKey.ToLower().Equals(key.ToLower()))
                 return item.transform;
         }
         return null;
@@ -316,7 +316,7 @@ public class ScrollPanel : MonoBehaviour
                 continue;
             if (item.Data == null)
                 continue;
-            if (item.Data.ParamKey.ToLower().Equals(key.ToLower()))
+            if (item.Data.ParamKey != null && item.Data.ParamKey.ToLower().Equals(key.ToLower()))
             {
                 OnButtonClick(i);
                 break;
