@@ -123,8 +123,8 @@ public class ClickCardPopPanel : MonoBehaviour
 
     private void Invoke_Info(object obj)
     {
-        // IDs below 10000 are monsters; the rest are skills.
-        if (cardId < 10000)
+        // IDs up to 10000 are monsters; the rest are skills.
+        if (cardId <= 10000)
         {
             MonsterData data = BaseRefDataSingleton<RefMonsterList, MonsterData>.Instance.Get(cardId);
             WndUtil.OpenWnd("WndCardDetail", MgrMainUI.Ins.TopPanel);

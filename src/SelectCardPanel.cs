@@ -228,8 +228,8 @@ public class SelectCardPanel : MonoBehaviour
 
     public int AddCard(BaseCardItem item, Action callback)
     {
-        // Ids of 10000 and above are skill cards; below that, monsters.
-        if (item.Unit.Id >= 10000)
+        // Ids above 10000 are skill cards; the rest, monsters.
+        if (item.Unit.Id > 10000)
             item.Unit.CardType = CardType.Skill;
         else
             item.Unit.CardType = CardType.Monster;
