@@ -125,7 +125,7 @@ public class WndTalent : BaseWndSingleton<WndTalent, WndTalentMono>
 
         // 不够就create
         WndItemTalent item = GameObject.Instantiate(wndItems[0]);
-        item.transform.SetParent(mono.gridTalent);
+        item.transform.SetParent(mono.gridTalent, false);
         wndItems.Add(item);
         return item;
     }
