@@ -56,6 +56,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoGroundClicksBeforeTheCastCastTheMasterSkillOnce()
+        {
+            using var game = RunningBattle(Monster(1), Monster(2), Skill(10009));
+            var button = FightSceneUI.Ins.console.gridSkill.GetComponentsInChildren<MasterSkillButton>().Single(b => b.gameObject.activeSelf);
+            Assert.Equal("", game.Run("click imgIcon#1"));
+            var at = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Input.SetMouse(at, true); game.Frames(1); Input.SetMouse(at, false); game.Frames(1);
+            Input.SetMouse(at, true); game.Frames(1); Input.SetMouse(at, false); game.Frames(1);
+            System.Threading.Thread.Sleep(350);
+            game.Frames(2);
+            Assert.Equal(1, GameModel.Instance.SkillTriggerCounts[button.Data.ID]);
+        }
+
+        [Fact]
         public void AutoSkillToggleSavesTheChoice()
         {
             using var game = RunningBattle(Monster(1), Skill(10009));

@@ -134,5 +134,25 @@ namespace Game.Tests
             Assert.Equal(int.Parse(first.RewardParam.Split('_')[0]), first.RewardType == (int)RewardType.Diamond ? player.Diamond - diamond : player.Gold - gold);
             Assert.Contains("LevelUpPanel(Clone)/TxtLv: 2", game.Run("show"));
         }
+
+        [Fact]
+        public void ExpPastTheLastLevelRowIsKeptAndThePanelCloses()
+        {
+            using var game = new GameRun();
+            game.Frames(60);
+            var player = BasePrefData<PlayerData>.Instance;
+            player.Level = 30; player.Exp = 0; player.Save();
+            Assert.Equal("", game.Run("key U"));
+            game.Frames(120);
+            Assert.Equal(31, player.Level);
+            Assert.False(LevelUpPanel.OpeningLevelUpPanel);
+            Assert.Contains("txtLv: 31", game.Run("show"));
+            int exp = player.Exp;
+            Assert.Equal("", game.Run("key U"));
+            game.Frames(10);
+            Assert.True(player.Exp > exp);
+            game.Restart();
+            Assert.Equal((31, player.Exp), (BasePrefData<PlayerData>.Instance.Level, BasePrefData<PlayerData>.Instance.Exp));
+        }
     }
 }
