@@ -31,6 +31,7 @@ public class AllAliveCardPanel : MonoBehaviour
     /// The role's pause state from before opening, restored on close or destroy.
     /// </summary>
     protected bool RoleIsPause;
+    private bool isOpen;
     protected GameObject upgradeFx;
     protected bool playingUpgradeFx;
     protected float playingUpgradeFxTiming;
@@ -87,10 +88,14 @@ public class AllAliveCardPanel : MonoBehaviour
         if (MapManager.Instance != null && MapManager.Instance.MapRoleCtrl != null && MapManager.Instance.MapRoleCtrl.Role != null)
         {
             // The pause state is saved before forcing a pause so the role can return to it
-            // exactly.
-            RoleIsPause = MapManager.Instance.MapRoleCtrl.Role.IsPause;
+            // exactly; a second open while open keeps the state saved by the first.
+            if (!isOpen)
+            {
+                RoleIsPause = MapManager.Instance.MapRoleCtrl.Role.IsPause;
+            }
             MapManager.Instance.MapRoleCtrl.Role.PauseGoTo();
         }
+        isOpen = true;
 
         this.openCallback = openCallback;
         GameControl.Instance.BanMapOperating = true;
@@ -130,6 +135,7 @@ public class AllAliveCardPanel : MonoBehaviour
 
     public void OnClose()
     {
+        isOpen = false;
         gameObject.SetActive(false);
 
         for (int i = 0; i < items.Count; i++)
