@@ -98,6 +98,18 @@ namespace Game.Tests
             Assert.True(BaseWndSingleton<WndNewMain, WndNewMainMono>.Instance.mono.gameObject.activeInHierarchy);
         }
 
+        [Fact]
+        public void AskingTwiceToQuitThenCancellingLetsTheBattleRunOn()
+        {
+            using var game = RunningBattle(Monster(1), Monster(2));
+            float before = Time.timeScale;
+            FightSceneUI.Ins.console.PauseOnClick();
+            FightSceneUI.Ins.console.PauseOnClick();
+            Assert.Equal(0, Time.timeScale);
+            Assert.Equal("", game.Run("click BtnCancel"));
+            Assert.Equal(before, Time.timeScale);
+        }
+
         static GameRun WonBattle()
         {
             var game = RunningBattle(Monster(1), Monster(2));

@@ -55,6 +55,23 @@ namespace Game.Tests
         static long Now => CommonFunction.GetIntTime(DateTime.Now);
 
         [Fact]
+        public void AChestRewardLeavesTheMapCameraAsItWas()
+        {
+            using var game = Start(1, open: false);
+            Assert.True(MapManager.Instance.Camera.enabled);
+            // Level 4's premium reward is a chest: it opens over the map, its cards are tapped through, and it closes.
+            CommonFunction.AddNewReward(BaseRefDataSingleton<RefRewardList, RewardData>.Instance.Get(23105), 1);
+            var panel = MgrMainUI.Ins.ChestOpenPanel.ChestRewardPanel;
+            for (int i = 0; i < 20 && MgrMainUI.Ins.ChestOpenPanel.gameObject.activeSelf; i++)
+            {
+                game.Frames(120);
+                if (panel.gameObject.activeSelf) panel.Over();
+            }
+            Assert.False(MgrMainUI.Ins.ChestOpenPanel.gameObject.activeSelf);
+            Assert.True(MapManager.Instance.Camera.enabled);
+        }
+
+        [Fact]
         public void OpenThePass()
         {
             using var game = Start(1, open: false);
