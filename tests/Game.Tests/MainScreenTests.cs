@@ -89,6 +89,20 @@ namespace Game.Tests
             Assert.True(PlayerData.Instance.LoginDate > 0);
             Assert.Contains("no active object named btnRecv", game.Run("click btnRecv"));
             Assert.Equal(200, PlayerData.Instance.Gold);
+            // The seventh day claimed: all seven slots show claimed, and the day after starts the repeating rows.
+            PlayerData.Instance.LoginNum = 6;
+            PlayerData.Instance.LoginDate = CommonFunction.GetIntTime(System.DateTime.Now.AddDays(-1));
+            game.Run("click btnClose");
+            game.Run("click btnDailyBonus");
+            game.Run("click btnRecv");
+            Assert.Equal(7, PlayerData.Instance.LoginNum);
+            var slots = GameObject.Find("WndDailyBonus(Clone)").GetComponentsInChildren<WndItemDailyBonus>();
+            Assert.All(slots, s => Assert.True(s.goRecved.activeSelf));
+            PlayerData.Instance.LoginDate = CommonFunction.GetIntTime(System.DateTime.Now.AddDays(-1));
+            game.Run("click btnClose");
+            game.Run("click btnDailyBonus");
+            slots = GameObject.Find("WndDailyBonus(Clone)").GetComponentsInChildren<WndItemDailyBonus>();
+            Assert.Equal(new[] { 22008, 22009, 22010, 22011, 22012, 22013, 22014 }, System.Linq.Enumerable.Select(slots, s => s.RewardId));
         }
 
         [Fact]
@@ -102,6 +116,18 @@ namespace Game.Tests
             game.Run("click btnVideo");
             game.Frames(2);
             Assert.Equal(energy + 5, PlayerData.Instance.Energy);
+        }
+
+        [Fact]
+        public void EnergyEarnedWhileAwayIsAddedOnRestart()
+        {
+            using var game = Start();
+            PlayerData.Instance.Energy = 100;
+            PlayerData.Instance.Save(false);
+            // Ten intervals (60 s each) and a second have passed since the last record.
+            GameControl.Instance.EnergyCtrl.LastRecordTime = System.DateTime.Now.AddSeconds(-601);
+            game.Restart();
+            Assert.Equal(110, PlayerData.Instance.Energy);
         }
 
         [Fact]

@@ -85,6 +85,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RouteToAnUnreachableBlockedTileLeavesItBlocked()
+        {
+            using var game = Start();
+            // A blocked tile with no route to it: the search to it, made passable for the search, finds nothing.
+            var tile = Map.Items.Select(Base).First(t => t != null && !t.canPass()
+                && Map.MapRouteCtrl.GetNeighborList(t).All(n => n == null || !n.canPass()));
+            Assert.Empty(GameControl.Instance.GetPossList(tile, true));
+            Assert.False(tile.canPass());
+        }
+
+        [Fact]
         public void MonsterAndBossShowTheEnemyAndTheRewards()
         {
             using (var game = NextTo(MapElemEventType.MapElemEventMonster, out var tile))

@@ -242,5 +242,19 @@ namespace Game.Tests
             Assert.Equal(2, Pass.Lv);
             Assert.Equal(50, Pass.Point);
         }
+
+        [Fact]
+        public void ReachingTheLastLevelFillsTheBar()
+        {
+            using var game = Start(2);
+            Pass.Lv = 9;
+            Pass.Point = 0;
+            Pass.SpecialTask.UpdateNum(1000);
+            Pass.GetTaskReward(Pass.SpecialTask.Id);
+            game.Frames(90);
+            // The last level has no cap to fill: the bar shows full.
+            Assert.Equal(10, Pass.Lv);
+            Assert.Equal(1f, Wnd.sliderExp.value);
+        }
     }
 }
