@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 14: the Cards tab, the Skills tab and the talents, and the card upgrade rule.</summary>
+    /// <summary>The Cards tab, the Skills tab and the talents, and the card upgrade rule.</summary>
     public class CardsTests
     {
         static PlayerData Player => BasePrefData<PlayerData>.Instance;

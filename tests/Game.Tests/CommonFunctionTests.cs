@@ -1,4 +1,4 @@
-// Issue 7: the rules CommonFunction's callers rest on, run against the game's shipped tables and a fresh save.
+// The rules CommonFunction's callers rest on, run against the game's shipped tables and a fresh save.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6: a unit sent by the game's AI states walks through AIPath, and the chapter window's
+// A unit sent by the game's AI states walks through AIPath, and the chapter window's
 // LoopListView2 builds its rows through the game's own callback.
 using Pathfinding;
 using SuperScrollView;

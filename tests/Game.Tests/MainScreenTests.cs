@@ -1,4 +1,4 @@
-// Main-screen jobs (issue 12) through the host's scenes: tabs (unlocked by a real level-up), settings, daily bonus, energy, chapter pick, army, run items, starting deck.
+// Main-screen jobs through the host's scenes: tabs (unlocked by a real level-up), settings, daily bonus, energy, chapter pick, army, run items, starting deck.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;

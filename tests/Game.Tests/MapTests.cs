@@ -1,4 +1,4 @@
-// Chapter-map jobs (issue 13) through the host's scenes: walking a tile at one energy a step, and the tile events.
+// Chapter-map jobs through the host's scenes: walking a tile at one energy a step, and the tile events.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 8: Messenger delivery by signature, Timer on the frame loop (0.05 s a frame), GameobjectPool reuse.
+// Messenger delivery by signature, Timer on the frame loop (0.05 s a frame), GameobjectPool reuse.
 using System;
 using UnityEngine;
 using Xunit;

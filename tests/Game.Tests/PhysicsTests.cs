@@ -1,4 +1,4 @@
-// Issue 5: the camera ray that picks a grid place, a skill collider's trigger reaching TriggerMono, and
+// The camera ray that picks a grid place, a skill collider's trigger reaching TriggerMono, and
 // WebRequestManager's requests against a local HTTP listener.
 using System;
 using System.Diagnostics;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 18: the shop page (ad diamonds, diamonds to gold, daily deals, chests, real-money packs) and the timer tasks.</summary>
+    /// <summary>The shop page (ad diamonds, diamonds to gold, daily deals, chests, real-money packs) and the timer tasks.</summary>
     public class ShopTests
     {
         static PlayerData Player => BasePrefData<PlayerData>.Instance;

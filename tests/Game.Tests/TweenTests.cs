@@ -1,4 +1,4 @@
-// Issue 4: the game's chained tweens run on the frame loop (0.05 s a frame): each OnComplete step comes
+// The game's chained tweens run on the frame loop (0.05 s a frame): each OnComplete step comes
 // after its duration and not before, and a tween whose target is destroyed stops quietly.
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Issue 3: clicks delivered the way the host's `click NAME` delivers them reach the game's own handlers.
+// Clicks delivered the way the host's `click NAME` delivers them reach the game's own handlers.
 using System.IO;
 using TMPro;
 using UnityEngine;
