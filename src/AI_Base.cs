@@ -6,7 +6,6 @@
  * state flags from the unit and its skill component.
  */
 using System;
-using System.Globalization;
 using UnityEngine;
 
 #region ai condition base
@@ -236,7 +235,7 @@ public class AICondition_WalkTime : AICondition_Base
         this.type = AIConditionType.WalkTime;
         // The whole parameter is parsed as one float, such as "2.5". A value that does not parse
         // throws here, when the condition is built.
-        this.targetTime = float.Parse(para, CultureInfo.InvariantCulture);
+        this.targetTime = para.ToFloat();
     }
     #endregion
     #region 检测逻辑

@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -23,42 +22,42 @@ public class BuffManager : BaseSingleton<BuffManager>
             switch (bd.buffType)
             {
                 case BuffType.Push: //  推动 持续时间，移动距离
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
                     // buffMainValue is the push speed in units per second.
-                    bd.buffMainValue = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffMainValue = strs[2].ToFloat();
                     break;
                 case BuffType.Recover: //持续治疗 持续时间，间隔时间，治疗类型（0是百分比，1是固定值），治疗数值
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                    bd.buffIttTime = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
+                    bd.buffIttTime = strs[2].ToFloat();
                     bd.damageType = (DamageType)ValueParseTool.ToInt(strs[3]);
-                    bd.buffMainValue = float.Parse(strs[4], CultureInfo.InvariantCulture);
+                    bd.buffMainValue = strs[4].ToFloat();
                     break;
                 case BuffType.SlowDown: //  减速 持续时间，减速值
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                    bd.buffMainValue = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
+                    bd.buffMainValue = strs[2].ToFloat();
                     break;
                 case BuffType.Freeze: //  冻结 持续时间
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
                     break;
                 case BuffType.Unstoppable://强制移动 持续时间
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
                     break;
                 case BuffType.Numbness://沉默   持续时间
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
                     break;
                 case BuffType.Rage://加速 持续时间     加速值     特效名字（未使用）
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                    bd.buffMainValue = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
+                    bd.buffMainValue = strs[2].ToFloat();
                     break;
                 case BuffType.Tornado:// 持续时间
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                    bd.buffMainValue = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
+                    bd.buffMainValue = strs[2].ToFloat();
                     break;
                 case BuffType.Poison://中毒 持续时间，间隔时间，伤害类型（0是百分比，1是固定值），伤害数值
-                    bd.buffTime = float.Parse(strs[1], CultureInfo.InvariantCulture);
-                    bd.buffIttTime = float.Parse(strs[2], CultureInfo.InvariantCulture);
+                    bd.buffTime = strs[1].ToFloat();
+                    bd.buffIttTime = strs[2].ToFloat();
                     bd.damageType = (DamageType)ValueParseTool.ToInt(strs[3]);
-                    bd.buffMainValue = float.Parse(strs[4], CultureInfo.InvariantCulture);
+                    bd.buffMainValue = strs[4].ToFloat();
                     break;
             }
             res.Add(bd);

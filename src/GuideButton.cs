@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -19,8 +18,8 @@ public class GuideButton : BaseGuide
         flagLargeId = int.Parse(guideParams[0]);
         flagId = int.Parse(guideParams[1]);
         fxName = guideParams[2];
-        delayTime = float.Parse(guideParams[3], CultureInfo.InvariantCulture);
-        maskScale = float.Parse(guideParams[4], CultureInfo.InvariantCulture);
+        delayTime = guideParams[3].ToFloat();
+        maskScale = guideParams[4].ToFloat();
     }
 
     public override void Start()

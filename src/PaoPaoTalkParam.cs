@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 
 public class PaoPaoTalkParam
@@ -13,9 +12,9 @@ public class PaoPaoTalkParam
         // transparent mask.
         string[] arr = paramss.Split('|');
         string[] posStr = arr[0].Split('_');
-        pos.x = float.Parse(posStr[0], CultureInfo.InvariantCulture);
-        pos.y = float.Parse(posStr[1], CultureInfo.InvariantCulture);
-        scale = float.Parse(arr[1], CultureInfo.InvariantCulture);
+        pos.x = posStr[0].ToFloat();
+        pos.y = posStr[1].ToFloat();
+        scale = arr[1].ToFloat();
         content = BaseRefDataSingleton<RefLanguageList,LanguageData>.Instance.Get(int.Parse(arr[2]));
         MaskTransparent = false;
         if(arr.Length>3)
