@@ -54,21 +54,14 @@ public class UIMaterialMono : MonoBehaviour
         Init();
         int id = Shader.PropertyToID(name);
         // A speed of 0 sets the colour at once. Because lerpSpeed is stored as 0, Update also
-        // stops blending.
-        if (lerpSpeed == 0)
+        // stops blending. Otherwise the blend starts from each material's current colour.
+        for (int i = 0; i < objs.Length; i++)
         {
-            for (int i = 0; i < objs.Length; i++)
+            if (lerpSpeed == 0)
             {
                 objs[i].material.SetColor(id, tarColor);
-                curColor[i] = objs[i].material.GetColor(id);
             }
-        }
-        else
-        {
-            for (int i = 0; i < objs.Length; i++)
-            {
-                curColor[i] = objs[i].material.GetColor(id);
-            }
+            curColor[i] = objs[i].material.GetColor(id);
         }
         this.colorId = id;
         this.tarColor = tarColor;

@@ -26,8 +26,7 @@ public class UnitProperty
 
         this.rate = rate;
 
-        var initHp = CommonFunction.GetPropertyValue(monsterData.Hp, this.fightUnit.Level, this.fightUnit.Star, 0.1f);
-        this.maxHp = initHp * rate;
+        this.maxHp = this.GetBaseMaxHp();
         if (!this.fightUnit.savedHpByOver)
         {
             this.curHp = this.maxHp;
@@ -50,11 +49,16 @@ public class UnitProperty
 
     }
 
+    // Max health from base stats, level, star and rate, before any Hp bonus.
+    private float GetBaseMaxHp()
+    {
+        return CommonFunction.GetPropertyValue(monsterData.Hp, fightUnit.Level, fightUnit.Star, 0.1f) * rate;
+    }
+
     public void SetHpMax()
     {
         // This recomputes from base stats and re-applies the current Hp bonus.
-        float initHp = CommonFunction.GetPropertyValue(monsterData.Hp, fightUnit.Level, fightUnit.Star, 0.1f);
-        maxHp = initHp * rate * (1f + GetAdvancePropertyValue(UnitAdvancePropertyType.MaxHp));
+        maxHp = GetBaseMaxHp() * (1f + GetAdvancePropertyValue(UnitAdvancePropertyType.MaxHp));
         curHp = maxHp;
     }
 
@@ -104,8 +108,7 @@ public class UnitProperty
             // Each call scales the base maxHp, so bonuses do not compound: base 100 with Hp 0.2 gives
             // 120, and setting 0.2 again still gives 120. A unit at full health stays full; a wounded
             // one keeps its curHp unless it now exceeds maxHp.
-            var baseHp = CommonFunction.GetPropertyValue(this.monsterData.Hp, this.fightUnit.Level, this.fightUnit.Star, 0.1f) * this.rate;
-            this.maxHp = (1f + this.GetAdvancePropertyValue(type)) * baseHp;
+            this.maxHp = (1f + this.GetAdvancePropertyValue(type)) * this.GetBaseMaxHp();
 
             if(this.curHp > this.maxHp)
             {
