@@ -507,15 +507,15 @@ public class FightSceneUI : MonoBehaviour
             canvas = gameObject.GetComponentsInChildren<Canvas>()[0];
         }
 
-        // A camera-space canvas converts with its own worldCamera, an overlay canvas with
-        // Camera.main. For any other render mode the previous localPoint is returned unchanged.
+        // A camera-space canvas converts with its own worldCamera, an overlay canvas with no
+        // camera. For any other render mode the previous localPoint is returned unchanged.
         if (RenderMode.ScreenSpaceCamera == canvas.renderMode)
         {
             RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Input.mousePosition, canvas.worldCamera, out localPoint);
         }
         else if (canvas.renderMode == RenderMode.ScreenSpaceOverlay)
         {
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Input.mousePosition, Camera.main, out localPoint);
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Input.mousePosition, null, out localPoint);
         }
 
         return localPoint;

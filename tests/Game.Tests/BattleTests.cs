@@ -48,6 +48,13 @@ namespace Game.Tests
             Assert.Equal(empty, Team.Single(u => u.Id == 2).Pos);
             Assert.Equal(archer, Team.Single(u => u.Id == 1).Pos);
 
+            // A unit dragged over the bag shows as a card under the mouse, on the overlay canvas.
+            Input.mousePosition = new Vector3(200, 300);
+            Vector2 local = FightSceneUI.Ins.GetMousePos();
+            Vector3 under = FightSceneUI.Ins.canvas.transform.TransformPoint(local);
+            Assert.Equal(200, under.x, 1);
+            Assert.Equal(300, under.y, 1);
+
             // A team emptied of units is not sent to fight.
             Team.Clear();
             game.Run("click btnStartBattle");
