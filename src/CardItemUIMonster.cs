@@ -9,6 +9,7 @@ public class CardItemUIMonster : BaseCardItemUI
 
     public override void SetData(int id, System.Action<object> clickCallback, object clickParam, Transform panelTrans, float scale = 1)
     {
+        data = RefMonsterList.Instance.Get(id);
         base.SetData(id, clickCallback, clickParam, panelTrans, scale);
         UpdateUI();
     }

@@ -9,6 +9,7 @@ public class CardItemUISkill : BaseCardItemUI
 
     public override void SetData(int id,  System.Action<object> clickCallback, object clickParam, Transform panelTrans, float scale = 1)
     {
+        data = RefSkillConfigList.Instance.Get(id);
         // The scale argument is ignored: skill items always pass 1 to the base.
         base.SetData(id, clickCallback, clickParam, panelTrans, 1f);
         UpdateUI();
