@@ -1,12 +1,19 @@
 /*
  * Certificate handler for web requests that accepts a server certificate only when its bytes parse
- * as an X509 certificate and a chain can be built for it. Empty data or any exception returns
- * false.
+ * as an X509 certificate, a chain can be built for it and it is issued for the host given to the
+ * handler. Empty data or any exception returns false.
  */
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine.Networking;
 public class BypassCertificate : CertificateHandler
 {
+    private string host;
+
+    public BypassCertificate(string host)
+    {
+        this.host = host;
+    }
+
     protected override bool ValidateCertificate(byte[] certificateData)
     {
         if (certificateData == null || certificateData.Length == 0)
@@ -18,7 +25,7 @@ public class BypassCertificate : CertificateHandler
         {
             X509Certificate2 certificate = new X509Certificate2(certificateData);
             X509Chain chain = new X509Chain();
-            return chain.Build(certificate);
+            return chain.Build(certificate) && certificate.MatchesHostname(host);
         }
         catch (System.Exception)
         {
