@@ -25,8 +25,6 @@ public class UI_Penetrate : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // A click reaches each hit twice: once as a submit event and once as a pointer click.
-        PassEvent(eventData, ExecuteEvents.submitHandler);
         PassEvent(eventData, ExecuteEvents.pointerClickHandler);
     }
 
