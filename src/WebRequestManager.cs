@@ -153,7 +153,8 @@ public class WebRequestManager : MonoBehaviour
     public IEnumerator PostDataByForm(string url, string data, Action<DownloadHandler> action, List<string> keyHeaders = null, List<string> valueHeaders = null, List<int> keyFields = null, List<string> valueFields = null)
     {
         byte[] bytes = null;
-        // A null data leaves bytes null, so this path accepts no body while PostData does not.
+        // A null data leaves bytes null, so this path sends the form instead, while PostData needs
+        // data.
         if (data != null)
         {
             bytes = Encoding.UTF8.GetBytes(data);//string转byte[]
@@ -172,11 +173,12 @@ public class WebRequestManager : MonoBehaviour
         UnityWebRequest request = UnityWebRequest.Post(url, form);
         UploadHandler formUpload = request.uploadHandler;
         DownloadHandler formDownload = request.downloadHandler;
-        // This raw handler replaces the upload handler built from the form, so the bytes sent are
-        // the UTF-8 data.
-        request.uploadHandler = new UploadHandlerRaw(bytes);//上传处理程序（UploadHandler）
+        // With data, this raw handler replaces the upload handler built from the form, so the bytes
+        // sent are the UTF-8 data. A null data sends the form fields.
+        if (bytes != null)
+            request.uploadHandler = new UploadHandlerRaw(bytes);//上传处理程序（UploadHandler）
         request.downloadHandler = new DownloadHandlerBuffer();
-        if (formUpload != null)
+        if (formUpload != null && bytes != null)
         {
             formUpload.Dispose();
         }
@@ -185,7 +187,8 @@ public class WebRequestManager : MonoBehaviour
             formDownload.Dispose();
         }
 
-        request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
+        if (bytes != null)
+            request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         if (keyHeaders != null)
         {
             for (int i = 0; i < keyHeaders.Count; i++)
