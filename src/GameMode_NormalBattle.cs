@@ -695,10 +695,11 @@ public class GameMode_NormalBattle : GameMode_Base
     {
         FightSceneUI.Ins.transition.SetTrigger("fade");
         yield return new WaitForSeconds(0.5f);
-        if (1 < BaseRefDataSingleton<RefLevelConfigList, LevelConfigData>.Instance.refList.Count)
+        if (levelConfig.Level < BaseRefDataSingleton<RefLevelConfigList, LevelConfigData>.Instance.refList.Count)
         {
             
             SceneManager.UnloadSceneAsync(levelConfig.Res);
+            levelConfig = BaseRefDataSingleton<RefLevelConfigList, LevelConfigData>.Instance.Get(levelConfig.Level + 1);
             SceneManager.LoadSceneAsync(levelConfig.Res, LoadSceneMode.Additive);
         }
         else
