@@ -252,8 +252,8 @@ public class TimerSystem : MonoBehaviour
 
 		public override int surplusTime {
 			// Remaining ms. offset is the elapsed value at the last Reset (about 0), so this is
-			// lifeTime minus the time of the last interval tick, not minus the current time.
-			get { return lifeTime - preSec + offset; }
+			// lifeTime minus the time run so far.
+			get { return lifeTime - (int)DateHandle.GetTimeStampMs (uOffset) + offset; }
 		}
 
 		public override void Reset ()
