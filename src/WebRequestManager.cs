@@ -174,21 +174,22 @@ public class WebRequestManager : MonoBehaviour
         UploadHandler formUpload = request.uploadHandler;
         DownloadHandler formDownload = request.downloadHandler;
         // With data, this raw handler replaces the upload handler built from the form, so the bytes
-        // sent are the UTF-8 data. A null data sends the form fields.
+        // sent are the UTF-8 data as JSON. A null data sends the form fields.
         if (bytes != null)
-            request.uploadHandler = new UploadHandlerRaw(bytes);//上传处理程序（UploadHandler）
-        request.downloadHandler = new DownloadHandlerBuffer();
-        if (formUpload != null && bytes != null)
         {
-            formUpload.Dispose();
+            request.uploadHandler = new UploadHandlerRaw(bytes);//上传处理程序（UploadHandler）
+            request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
+            if (formUpload != null)
+            {
+                formUpload.Dispose();
+            }
         }
+        request.downloadHandler = new DownloadHandlerBuffer();
         if (formDownload != null)
         {
             formDownload.Dispose();
         }
 
-        if (bytes != null)
-            request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         if (keyHeaders != null)
         {
             for (int i = 0; i < keyHeaders.Count; i++)
